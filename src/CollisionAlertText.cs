@@ -1,0 +1,68 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CollisionAlertText : MonoBehaviour
+{
+    public string text;
+    public string[] strArr; //symbols
+    public string newText;
+    public float timer;
+    public int counter = 0;
+    public bool write;
+
+    public void Start()
+    {
+        // The message is typed out one character per frame once 0.01 s has passed. This one has 27
+        // characters.
+        text = "Collisions are not allowed!"; //text
+
+        Write(); //set Text Array
+
+        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = newText; //set new text
+        //Sorting Layer	
+        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingLayerID = 1;
+        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingOrder = 2;
+    }
+
+    public void Update()
+    {
+        bool n = true;
+        if (write == n)
+        {
+            if (counter != strArr.Length)
+                timer += Time.deltaTime;
+
+            // The timer stops at the end of the text, so a finished message costs nothing per
+            // frame.
+            if (!(timer <= 0.01f) && counter != strArr.Length)
+            {
+                timer = 0;
+                newText = newText + strArr[counter];
+                ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = newText;
+                counter++;
+            }
+        }
+    }
+
+    //Array of single symbols
+    public void Write()
+    {
+        // One string per char. An empty text gives an empty array and prints nothing.
+        strArr = new string[text.Length];
+        for (int x = 0; x < text.Length; x++)
+        {
+            strArr[x] = System.Convert.ToString(text[x]);
+        }
+        write = true;
+    }
+
+    //reset
+    public void OnDisable()
+    {
+        // Clearing the text and counter (write stays true) makes the message retype from the start
+        // each time the object is re-enabled.
+        newText = string.Empty;
+        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = string.Empty;
+        counter = 0;
+    }
+}

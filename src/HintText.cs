@@ -1,0 +1,50 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HintText : MonoBehaviour {
+
+    public string text;
+    public string[] strArr;
+	public string newText;
+	public float timer;
+	public int counter;
+	public bool write;
+	
+	public virtual void  Start (){
+		text = "No hint ponints available!";
+		(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+		Write();
+	}
+	
+	public virtual void  Update (){
+	    bool c = true;
+		if(write == c){
+			if(counter != (strArr.Length)){ timer += Time.deltaTime;}
+			if(timer > 0.02f && counter != (strArr.Length)){
+				timer = 0f;
+				newText = newText + strArr[counter];
+				(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+				counter++;
+			}
+		};
+	}
+
+	public virtual void  Write (){
+		strArr = new string[text.Length];
+        for (int i = 0; i < (text.Length); i++) { strArr[i] = System.Convert.ToString(text[i]); }
+		write = true;
+	}		
+			
+	public virtual void  OnDisable (){		
+		newText = string.Empty;
+		(GetComponent(typeof(TextMesh)) as TextMesh).text =  string.Empty;
+		counter = 0;
+	}	
+	
+	/// <summary>
+	/// Disabling here triggers OnDisable, which clears the text for the next showing.
+	/// </summary>
+	public virtual void  OnBecameInvisible (){
+		(gameObject.GetComponent(typeof(HintText)) as HintText).enabled = false;
+	}
+}

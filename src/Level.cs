@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Level : MonoBehaviour {
+
+	public Transform LevGen1;
+	public Transform LevGen2;
+	public Transform LevGen3;
+	public Transform LevGen4;
+	
+	public int rnd;
+	
+	public virtual void  Awake (){
+        // The int range excludes 4, so rnd is 0..3; on 3 no layout is turned on and LevGen4 is
+        // never used.
+        rnd = Random.Range(0, 4);
+		if(rnd == 0){LevGen1.gameObject.SetActive(true);}
+		if(rnd == 1){LevGen2.gameObject.SetActive(true);}
+		if(rnd == 2){LevGen3.gameObject.SetActive(true);}
+	}
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class MainMenu : MonoBehaviour
+{
+    public Transform nodeEditorButton;
+    public Transform optionsButton;
+    public Transform closeButton;
+    public Transform nodeEditorMenu;
+    public Transform soundMenu;
+    public Transform closeMenu;
+
+    public Sprite nodeEditorActive;
+    public Sprite nodeEditorInactive;
+    public Sprite optionsActive;
+    public Sprite optionsInactive;
+    public Sprite closeActive;
+    public Sprite closeInactive;
+
+    // Use this for initialization
+    public virtual void Start()
+    {
+    }
+
+    /// <summary>
+    /// Shows only the node editor panel and marks its button active; the options button sprite is
+    /// reset to inactive.
+    /// </summary>
+    public virtual void NodeEditor()
+    {
+        nodeEditorMenu.gameObject.SetActive(true);
+        soundMenu.gameObject.SetActive(false);
+        closeMenu.gameObject.SetActive(false);
+        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorActive;
+        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsInactive;
+    }
+
+    /// <summary>
+    /// Unlike the other two handlers, this does not hide the node editor panel, so both panels can
+    /// be visible at once.
+    /// </summary>
+    public virtual void OptionsMenu()
+    {
+        soundMenu.gameObject.SetActive(true);
+        closeMenu.gameObject.SetActive(false);
+        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorInactive;
+        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsActive;
+    }
+
+    /// <summary>
+    /// Hides both panels and shows the close panel; both button sprites go back to inactive.
+    /// </summary>
+    public virtual void CloseMenu()
+    {
+        nodeEditorMenu.gameObject.SetActive(false);
+        soundMenu.gameObject.SetActive(false);
+        closeMenu.gameObject.SetActive(true);
+        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorInactive;
+        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsInactive;
+    }
+        }
