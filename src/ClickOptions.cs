@@ -467,7 +467,7 @@ public class ClickOptions : MonoBehaviour
 		case 20:
 			UnityEngine.PlayerPrefs.SetInt("HintPoints", hp + 1);
 			UnityEngine.PlayerPrefs.Save();
-			((cam)gameObject.GetComponent(typeof(cam))).show = true;
+			((CameraController)gameObject.GetComponent(typeof(CameraController))).show = true;
 			break;
 		}
 		// These are later milestones with the same one point reward. hp was read before either
@@ -484,7 +484,7 @@ public class ClickOptions : MonoBehaviour
 		case 46:
 			UnityEngine.PlayerPrefs.SetInt("HintPoints", hp + 1);
 			UnityEngine.PlayerPrefs.Save();
-			((cam)gameObject.GetComponent(typeof(cam))).show = true;
+			((CameraController)gameObject.GetComponent(typeof(CameraController))).show = true;
 			break;
 		}
 	}

@@ -293,7 +293,7 @@ public class ClickOptions1 : MonoBehaviour {
 		if (levelsDone == 1) {
 			PlayerPrefs.SetInt ("HintPoints", 3); //3 points for the next lvl
 			PlayerPrefs.Save ();
-			((cam) this.gameObject.GetComponent (typeof(cam))).show = true; //show doors
+			((CameraController) this.gameObject.GetComponent (typeof(CameraController))).show = true; //show doors
 		}
 	}
 }

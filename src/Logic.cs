@@ -178,7 +178,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "RP")
 			{
-				if (j.GetComponent<RP>().activate == t || j.GetComponent<RP>().activate2 == t)
+				if (j.GetComponent<ab>().activate == t || j.GetComponent<ab>().activate2 == t)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -578,7 +578,7 @@ public class Logic : MonoBehaviour
 					if (cell.name == "RP")
 					{
 						cellcolor = "none";
-						if (cell.GetComponent<RP>().switchOff == t)
+						if (cell.GetComponent<ab>().switchOff == t)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";

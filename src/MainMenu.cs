@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 [System.Serializable]
 public class MainMenu : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Hint tutorial: tap the hint icon, dismiss the explanation text, then tap GetHint.

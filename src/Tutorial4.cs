@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Rotator tutorial: a single step that waits for the rotator icon, then hands control back to the

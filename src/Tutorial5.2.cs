@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Tutorial5 : MonoBehaviour {
+public partial class Tutorial5 : MonoBehaviour {
 
 	/// <summary>
 	/// CameraController activates this when nc is 32 and Tutor5 is not yet set.
@@ -11,15 +11,6 @@ public class Tutorial5 : MonoBehaviour {
 		
 	}
 	
-	void Start () {
-	
-	}
-	
-	// Update is called once per frame
-	void Update () {
-	
-	}
-
 	public void Main(){
 				
 	}

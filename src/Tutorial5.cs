@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class Tutorial5 : MonoBehaviour
+public partial class Tutorial5 : MonoBehaviour
 {
 	int grid = 1 << 8;  //8 слой сетки
 	int obj = 1 << 9; //9 слоя модулей
