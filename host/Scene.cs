@@ -23,12 +23,12 @@ namespace Host
 			return s;
 		}
 
-		/// <summary>A new object at a world point, under a parent.</summary>
-		public static GameObject Obj(string name, GameObject parent, float x, float y, float z = 0)
+		/// <summary>A new object at a world point, under a parent (at the parent's depth unless given).</summary>
+		public static GameObject Obj(string name, GameObject parent, float x, float y, float? z = null)
 		{
 			GameObject go = new GameObject(name);
 			if (parent != null) go.transform.parent = parent.transform;
-			go.transform.position = new Vector3(x, y, z);
+			go.transform.position = new Vector3(x, y, z ?? (parent != null ? parent.transform.position.z : 0));
 			named[name] = go;
 			return go;
 		}

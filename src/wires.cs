@@ -37,9 +37,8 @@ public class wires : MonoBehaviour {
 	if(PlayerPrefs.GetInt("LevelCounter")>=48){	w48_1.gameObject.SetActive(true);w48_2.gameObject.SetActive(true);}
 	if(PlayerPrefs.GetInt("LevelCounter")>=31){	w31_1.gameObject.SetActive(true);w31_2.gameObject.SetActive(true);}
 	if(PlayerPrefs.GetInt("LevelCounter")>=46){	w46_1.gameObject.SetActive(true);w46_2.gameObject.SetActive(true);}
-	// The checks are independent, so their order does not matter. The w19 pair unlocks from
-	// counter 20.
-	if(PlayerPrefs.GetInt("LevelCounter")>=20){	w19_1.gameObject.SetActive(true);w19_2.gameObject.SetActive(true);}
+	// The checks are independent, so their order does not matter.
+	if(PlayerPrefs.GetInt("LevelCounter")>=19){	w19_1.gameObject.SetActive(true);w19_2.gameObject.SetActive(true);}
 	}
 
 }
