@@ -50,6 +50,8 @@ namespace Host
 		{
 			foreach (KeyValuePair<int, LevelSpec> level in LevelSpecs) Resources.Register("" + level.Key, HandMade(level.Key, level.Value));
 			GameObject moduls = NewPrefab("Moduls");
+			// Tagged so that CameraController.Clear takes it away with the level it was made for.
+			moduls.tag = "Block";
 			moduls.AddComponent<Moduls>();
 			moduls.AddComponent<ModulsRND>();
 			Engine.MakePrefab(moduls);

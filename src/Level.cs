@@ -11,11 +11,11 @@ public class Level : MonoBehaviour {
 	public int rnd;
 	
 	public virtual void  Awake (){
-        // The int range excludes 4, so rnd is 0..3; on 3 no layout is turned on and LevGen4 is
-        // never used.
+        // The int range excludes 4, so rnd is 0..3 and picks one of the four layouts.
         rnd = Random.Range(0, 4);
 		if(rnd == 0){LevGen1.gameObject.SetActive(true);}
 		if(rnd == 1){LevGen2.gameObject.SetActive(true);}
 		if(rnd == 2){LevGen3.gameObject.SetActive(true);}
+		if(rnd == 3){LevGen4.gameObject.SetActive(true);}
 	}
 }

@@ -342,9 +342,12 @@ public class Logic : MonoBehaviour
 			}
 		}
 		
+		// Destroy takes effect at the end of the frame; deactivating first keeps the old Swapper
+		// markers from blocking the ones Load sets again in this frame.
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		foreach (GameObject j in Objects)
 		{
+			j.SetActive(false);
 			Destroy (j.gameObject);
 		}
 		
