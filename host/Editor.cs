@@ -112,13 +112,15 @@ namespace Host
 			Button("rot_Right", buttons, 5, 1.6f);
 			order.RP_icon = Button("RP", buttons, 6, 1.6f).transform;
 			Button("switcher", buttons, 7, 1.6f);
-			Button("switch_arrow_down", buttons, 4, 0.8f);
-			GameObject switchText = Obj("SwitchCounter", buttons, 5, 0.8f);
+			// A Switcher's count and its arrows show with its icon.
+			GameObject switchIcon = Off(Obj("Switch_icon", buttons, 3, 0.8f));
+			Look(switchIcon, "switch_red");
+			order.Switch_icon = switchIcon.transform;
+			Button("switch_arrow_down", switchIcon, 4, 0.8f);
+			GameObject switchText = Obj("SwitchCounter", switchIcon, 5, 0.8f);
 			Text(switchText, "0");
 			order.SwitchCounter = switchText.transform;
-			Button("switch_arrow_up", buttons, 6, 0.8f);
-			order.Switch_icon = Off(Obj("Switch_icon", buttons, 3, 0.8f)).transform;
-			Look(order.Switch_icon.gameObject, "switch_red");
+			Button("switch_arrow_up", switchIcon, 6, 0.8f);
 			order.Buttons = buttons.transform;
 			GameObject swapperButtons = Off(Obj("SwapperButtons", oc, EditorX, 1.2f));
 			foreach (string p in new[] { "pointOneIcon", "pointTwoIcon" })

@@ -107,7 +107,7 @@ namespace Host
 				lg.Generator = prefabs["Generator"].transform;
 				lg.Collector = prefabs["Collector_W"].transform;
 				Set(level, "LevGen" + layout, gen);
-				for (int y = 4; y < 11; y += 2)
+				for (int y = 4; y < 10; y += 2)
 				{
 					Marker("BlockGizmo", gen, 1 + (y + layout) % 7, y);
 					Marker("BlockGizmo", gen, 1 + (y + 3 * layout) % 7, y + 1);

@@ -64,6 +64,7 @@ public class OrderCount : MonoBehaviour {
 
 		if (ord.name == "Switcher") {
 			RP_icon.gameObject.SetActive(false);
+			Switch_icon.gameObject.SetActive(true);
 			switchMaxCount = currentObj.GetComponent<Switcher>().switchCountMax;
 			SwitchCounter.GetComponent<TextMesh>().text = "" + switchMaxCount;
 			if (switchMaxCount == 0) {

@@ -41,6 +41,7 @@ namespace UnityEngine
 			Lines.Clear();
 			Errors.Clear();
 			loaded = false;
+			Random.generator = new System.Random();
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();

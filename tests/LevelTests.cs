@@ -154,7 +154,9 @@ namespace Tests
 		{
 			using (Player p = new Player("int Intro 1", "int LevelCounter 48"))
 			{
-				p.Type("wait 1", "click -6 11", "wait 2.5", "drag 6 1.6 6 8", "drag 7 1.6 4 8", "wait 0.5");
+				p.Type("wait 1");
+				UnityEngine.Random.generator = new Fixed(0);
+				p.Type("click -6 11", "wait 2.5", "drag 6 1.6 6 8", "drag 7 1.6 4 8", "wait 0.5");
 				p.Type("click 6 8", "click 6 0.8", "click 6 0.8", "click 7 0.8", "click 4 8", "drag 4 1.6 5 8");
 				p.Type("click 5.5 1.6", "click 5.5 1.6", "drag 5.5 1.6 2 9", "wait 0.3", "click 3.6 12.8", "wait 0.5", "click 4 4.5", "wait 0.5");
 				Assert.Equal(2, Player.Find("Switcher").GetComponent<Switcher>().switchCountMax);
