@@ -58,25 +58,19 @@ namespace Host
 			for (int n = 49; n < 54; n++) Resources.Register("" + n, Random(n));
 		}
 
-		static GameObject Place(string prefab, GameObject parent, float x, float y)
-		{
-			GameObject go = Instantiate(prefab, parent, x, y);
-			return go;
-		}
-
 		static GameObject HandMade(int n, LevelSpec spec)
 		{
 			GameObject root = new GameObject("" + n);
 			root.tag = "Level";
 			root.AddComponent<Hint>();
-			Place("Generator", root, spec.gx, spec.gy);
-			Place("Collector_W", root, spec.cx, spec.cy);
-			Place("Generator_Hint", root, spec.gx + 14, spec.gy);
-			Place("Collector_Hint", root, spec.cx + 14, spec.cy);
+			Instantiate("Generator", root, spec.gx, spec.gy);
+			Instantiate("Collector_W", root, spec.cx, spec.cy);
+			Instantiate("Generator_Hint", root, spec.gx + 14, spec.gy);
+			Instantiate("Collector_Hint", root, spec.cx + 14, spec.cy);
 			for (int i = 0; i + 1 < spec.blocks.Length; i += 2)
 			{
-				Place("Block", root, spec.blocks[i], spec.blocks[i + 1]);
-				Place("Block_Hint", root, spec.blocks[i] + 14, spec.blocks[i + 1]);
+				Instantiate("Block", root, spec.blocks[i], spec.blocks[i + 1]);
+				Instantiate("Block_Hint", root, spec.blocks[i] + 14, spec.blocks[i + 1]);
 			}
 			GameObject moduls = Kid("Moduls", root);
 			Moduls stock = moduls.AddComponent<Moduls>();
@@ -85,7 +79,7 @@ namespace Host
 			{
 				FieldInfo f = typeof(Moduls).GetField(p.name + "Count");
 				f.SetValue(stock, (int)f.GetValue(stock) + 1);
-				GameObject hint = Place(HintNames[p.name] + "_Hint", root, p.x + 14, p.y);
+				GameObject hint = Instantiate(HintNames[p.name] + "_Hint", root, p.x + 14, p.y);
 				hint.transform.rotation = Quaternion.Euler(0, 0, p.angle);
 				if (p.green) hint.GetComponent<SpriteRenderer>().sprite = Art(HintNames[p.name].ToLower() + "_green");
 				hint.name = "Hint" + ++count;

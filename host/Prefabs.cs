@@ -9,8 +9,6 @@ namespace Host
 	{
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-		public static GameObject Prefab(string name) { return prefabs[name]; }
-
 		/// <summary>A copy of a prefab under a parent at a world point, as a scene object.</summary>
 		public static GameObject Instantiate(string prefab, GameObject parent, float x, float y)
 		{

@@ -243,9 +243,6 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { SetInteger(name, value ? 1 : 0); }
 		public void SetFloat(string name, float value) { SetInteger(name, (int)value); }
 
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out int v) ? v : 0; }
-		public bool GetBool(string name) { return GetInteger(name) != 0; }
-
 		internal void Begin()
 		{
 			parameters.Clear();

@@ -31,13 +31,12 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static bool mouseDown, mouseUp, mouseHeld;
+		static bool mouseDown, mouseUp;
 
 		public static Vector3 mousePosition { get; set; }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(string key) { return down.Contains(Parse(key)); }
@@ -50,8 +49,8 @@ namespace UnityEngine
 			return Enum.TryParse(key, true, out KeyCode k) ? k : KeyCode.None;
 		}
 
-		public static void PressMouse() { mouseDown = true; mouseHeld = true; }
-		public static void ReleaseMouse() { mouseUp = true; mouseHeld = false; }
+		public static void PressMouse() { mouseDown = true; }
+		public static void ReleaseMouse() { mouseUp = true; }
 		public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
 
 		internal static void EndFrame()
@@ -61,7 +60,7 @@ namespace UnityEngine
 			held.Clear();
 		}
 
-		internal static void Reset() { EndFrame(); mouseHeld = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { EndFrame(); mousePosition = Vector3.zero; }
 	}
 
 	public static class Screen
