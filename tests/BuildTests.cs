@@ -8,13 +8,13 @@ namespace Tests
 	public class BuildTests
 	{
 		/// <summary>Random picks fixed at the lowest: level 49, layout 1, every block, the first markers, the least stock.</summary>
-		class Lowest : System.Random
+		internal class Lowest : System.Random
 		{
 			public override int Next(int min, int max) { return min; }
 		}
 
 		// Layout 1 with the lowest picks: blocks at (6,4) (1,5) (1,6) (3,7) (3,8) (5,9), generator (2,3), collector (3,11).
-		static Player RandomLevel()
+		internal static Player RandomLevel()
 		{
 			Player p = new Player("int Intro 1", "int LevelCounter 48");
 			p.Type("wait 1");
@@ -23,7 +23,7 @@ namespace Tests
 			return p;
 		}
 
-		static Collider2D At(int x, int y, int layer) { return Physics2D.OverlapPoint(new Vector2(x, y), 1 << layer); }
+		internal static Collider2D At(int x, int y, int layer) { return Physics2D.OverlapPoint(new Vector2(x, y), 1 << layer); }
 
 		static bool Enabled(string behaviour) { return ((Behaviour)Player.Find("Main Camera").GetComponent(behaviour)).enabled; }
 
