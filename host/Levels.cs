@@ -15,6 +15,8 @@ namespace Host
 			public string name;
 			public int x, y, angle;
 			public bool green;
+			/// <summary>A Swapper's arrow markers: x, y and angle of the first, then of the second.</summary>
+			public int[] markers;
 
 			public Part(string name, int x, int y, int angle = 0, bool green = false)
 			{
@@ -33,11 +35,12 @@ namespace Host
 		public static readonly Dictionary<int, LevelSpec> LevelSpecs = new Dictionary<int, LevelSpec>
 		{
 			[1] = new LevelSpec { gx = 4, gy = 5, cx = 4, cy = 6, solution = new[] { new Part("PushPull", 4, 4) } },
-			[2] = new LevelSpec { gx = 4, gy = 5, cx = 5, cy = 6, solution = new[] { new Part("PushPull", 4, 4), new Part("PushPull", 3, 6, 270) } },
+			[2] = new LevelSpec { gx = 4, gy = 6, cx = 3, cy = 5, solution = new[] { new Part("PushPull", 4, 4, 0, true), new Part("PushPull", 5, 5, 90) } },
 			[3] = new LevelSpec { gx = 2, gy = 8, cx = 2, cy = 9, blocks = new[] { 3, 8 }, solution = new[] { new Part("PushPull", 2, 7) } },
 			[4] = new LevelSpec { gx = 4, gy = 6, cx = 4, cy = 7, solution = new[] { new Part("PushPull", 4, 8, 180, true) } },
 			[5] = new LevelSpec { gx = 4, gy = 7, cx = 5, cy = 6, solution = new[] { new Part("Rotator", 4, 6) } },
-			[32] = new LevelSpec { gx = 4, gy = 5, cx = 4, cy = 6, blocks = new[] { 2, 4 }, solution = new[] { new Part("PushPull", 4, 4) } },
+			// The Swapper carries the pusher between its markers, (4,6) and (3,8) turned to 270.
+			[32] = new LevelSpec { gx = 4, gy = 7, cx = 5, cy = 8, solution = new[] { new Part("PushPull", 4, 6), new Part("Swapper", 2, 6) { markers = new[] { 4, 6, 0, 3, 8, 270 } } } },
 		};
 
 		static readonly Dictionary<string, string> HintNames = new Dictionary<string, string>
@@ -82,8 +85,19 @@ namespace Host
 				GameObject hint = Instantiate(HintNames[p.name] + "_Hint", root, p.x + 14, p.y);
 				hint.transform.rotation = Quaternion.Euler(0, 0, p.angle);
 				if (p.green) hint.GetComponent<SpriteRenderer>().sprite = Art(HintNames[p.name].ToLower() + "_green");
+				if (p.markers != null)
+				{
+					SwapperHint sh = hint.GetComponent<SwapperHint>();
+					foreach (var (point, i) in new[] { (sh.PointOne, 0), (sh.PointTwo, 3) })
+					{
+						point.position = new Vector3(p.markers[i] + 14, p.markers[i + 1], 0);
+						point.rotation = Quaternion.Euler(0, 0, p.markers[i + 2]);
+						point.GetComponent<SpriteRenderer>().sprite = sh.PointArrow;
+					}
+				}
 				hint.name = "Hint" + ++count;
 			}
+			Tutorial(n, root);
 			return root;
 		}
 
@@ -125,32 +139,100 @@ namespace Host
 			m.AddComponent(tag == "BlockGizmo" ? typeof(GizmoBlock) : tag == "CollectorGizmo" ? typeof(GizmoCollector) : typeof(GizmoGenerator));
 		}
 
-		/// <summary>Each guided level's script, its hands and cells as inactive children named by its fields.</summary>
-		static void Tutorials()
+		/// <summary>
+		/// A guided level's tutorial object, inside the level so that each visit starts it afresh (found by
+		/// name or tag once the level is loaded): its blocks, its CellGizmo cells and its hands, each hand
+		/// inactive at what it points to.
+		/// </summary>
+		static void Tutorial(int n, GameObject root)
 		{
-			Guide(Obj("Tutor", null, EditorX, ScreenY), typeof(Tutorial1)).gameObject.tag = "Tutor";
-			Guide(Obj("Tutorial2", null, EditorX, ScreenY), typeof(Tutorial2));
-			Guide(Obj("Tutorial3", null, EditorX, ScreenY), typeof(Tutorial3));
-			Guide(Obj("Tutorial4", null, EditorX, ScreenY), typeof(Tutorial4));
-			GameObject t5 = Off(Obj("Tutorial5", null, EditorX, ScreenY));
-			Guide(t5, typeof(Tutorial5)).enabled = true;
-			Tutorial5 holder = Obj("T5", null, EditorX, ScreenY).AddComponent<Tutorial5>();
-			holder.enabled = false;
-			holder.T5 = t5.transform;
+			const float IconY = 1.6f, MenuY = 12.8f, DoneX = 7, DoneY = 0.8f, PlayX = 1.5f, SimulateX = 2.3f;
+			switch (n)
+			{
+				case 1:
+					MonoBehaviour t1 = Guide(root, "Tutor", typeof(Tutorial1));
+					t1.gameObject.tag = "Tutor";
+					Cell(root, t1, 4, 4);
+					Cell(root, t1, 4, 7);
+					Hands(t1, ("handTapPush", 1, IconY), ("handPush", 4, 4), ("handTapSeqMode", SimulateX, MenuY), ("handTapPlay", PlayX, IconY), ("handTapComplete", 4, 7));
+					break;
+				case 2:
+					MonoBehaviour t2 = Guide(root, "Tutorial2", typeof(Tutorial2));
+					Cell(root, t2, 4, 4);
+					Cell(root, t2, 4, 7);
+					Set(t2, "block1", Instantiate("Block", t2.gameObject, 5, 5));
+					Set(t2, "block2", Instantiate("Block", t2.gameObject, 2, 5));
+					Set(t2, "CellGizmo2", Off(Cell(t2.gameObject, t2, 5, 5, "CellGizmo2")));
+					GameObject seq = Off(Kid("SeqText", t2.gameObject, EditorX, ScreenY));
+					Look(seq, "SeqText");
+					Box(seq, IconLayer, 7, 6, false);
+					Text(seq);
+					seq.AddComponent<SeqNumberTxt>();
+					Set(t2, "SeqText", seq);
+					Hands(t2, ("handDropPush1", 4, 4), ("handTapPush1", 4, 4), ("handTapRP", 6, IconY), ("handTapClose", DoneX, DoneY), ("handDropPush2", 5, 5),
+						("handTapPush2", 5, 5), ("handTapRotate", 4, IconY), ("handTapSeqMode", SimulateX, MenuY), ("handTapPlay", PlayX, IconY), ("handTapComplete", 4, 7));
+					break;
+				case 3:
+					MonoBehaviour t3 = Guide(root, "Tutorial3", typeof(Tutorial3));
+					GameObject text = Off(Kid("HintText", t3.gameObject, HintX, ScreenY));
+					Look(text, "hintTutorText");
+					Box(text, IconLayer, 6, 4, false);
+					Text(text);
+					text.AddComponent<HintTutorText>();
+					Set(t3, "HintText", text);
+					Hands(t3, ("handTapHelp", 4.9f, MenuY), ("handTapHint", 20, 1.5f));
+					break;
+				case 5:
+					Hands(Guide(root, "Tutorial4", typeof(Tutorial4)), ("handTapRotator", 2, IconY));
+					break;
+				case 32:
+					// CameraController turns on the T5 of the disabled holder "T5": the object "Tutorial5".
+					MonoBehaviour guide = Guide(root, "Tutorial5", typeof(Tutorial5));
+					guide.gameObject.SetActive(false);
+					guide.enabled = true;
+					Tutorial5 holder = Kid("T5", root).AddComponent<Tutorial5>();
+					holder.enabled = false;
+					holder.T5 = guide.transform;
+					Cell(root, guide, 4, 6);
+					Set(guide, "block1", Instantiate("Block", guide.gameObject, 2, 6));
+					Set(guide, "block2", Instantiate("Block", guide.gameObject, 3, 8));
+					Set(guide, "block3", Instantiate("Block", guide.gameObject, 2, 8));
+					Set(guide, "CellGizmo2", Off(Cell(guide.gameObject, guide, 2, 6, "CellGizmo2")));
+					Hands(guide, ("handDropPush1", 4, 6), ("handDropSwapper", 2, 6), ("handTapSwapper", 2, 6), ("handTapPO", 4, IconY), ("handDropPO", 4, 6),
+						("handTapPT", 5.5f, IconY), ("handDropPT", 3, 8), ("handTapClose", DoneX, DoneY), ("handTapSeq", SimulateX, MenuY), ("handTapPlay", PlayX, IconY), ("handTapComplete", 4, 7));
+					break;
+			}
 		}
 
-		static MonoBehaviour Guide(GameObject go, System.Type type)
+		static MonoBehaviour Guide(GameObject root, string name, System.Type type)
 		{
-			MonoBehaviour script = (MonoBehaviour)go.AddComponent(type);
+			MonoBehaviour script = (MonoBehaviour)Kid(name, root).AddComponent(type);
 			script.enabled = false;
-			foreach (FieldInfo f in type.GetFields())
-				if (f.FieldType == typeof(Transform) && f.GetValue(script) == null && f.Name != "OrderCount" && f.Name != "T5")
-				{
-					GameObject hand = Off(Kid(f.Name, go));
-					Look(hand, f.Name.StartsWith("hand") ? "hand" : f.Name);
-					f.SetValue(script, hand.transform);
-				}
 			return script;
+		}
+
+		/// <summary>The hands at their points; fields the script holds but never shows get a bare inactive child.</summary>
+		static void Hands(MonoBehaviour script, params (string field, float x, float y)[] hands)
+		{
+			foreach (var h in hands)
+			{
+				GameObject hand = Off(Kid(h.field, script.gameObject, h.x, h.y));
+				Look(hand, "hand");
+				Set(script, h.field, hand);
+			}
+			foreach (FieldInfo f in script.GetType().GetFields())
+				if (f.FieldType == typeof(Transform) && f.GetValue(script) == null && f.Name != "OrderCount" && f.Name != "T5")
+					f.SetValue(script, Off(Kid(f.Name, script.gameObject)).transform);
+		}
+
+		/// <summary>A tutorial's marker cell: reports what enters it (on no layer a tap looks at).</summary>
+		static GameObject Cell(GameObject parent, MonoBehaviour tutorial, float x, float y, string name = "CellGizmo")
+		{
+			GameObject cell = Kid(name, parent);
+			cell.transform.position = new Vector3(x, y, 0);
+			Box(cell, 0, 0.5f, 0.5f);
+			cell.AddComponent<CellGizmo>().MainTutorial = tutorial.transform;
+			return cell;
 		}
 	}
 }

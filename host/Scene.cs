@@ -117,7 +117,6 @@ namespace Host
 			Map();
 			Editor();
 			HintScreen();
-			Tutorials();
 			Levels();
 		}
 
