@@ -47,7 +47,9 @@ namespace Host
 			GameObject icons = Off(Obj("objectIcons", allMenuObj, EditorX, 1.2f));
 			GameObject counters = Obj("iconCounters", allMenuObj, EditorX, 0.8f);
 			icons.AddComponent<objIconsCollider>();
-			Anim(icons, null, 0, 0.25f, "ActivateColliders", 1);
+			// Opening, the palette takes its icons' colliders away and gives them back when it is in place.
+			icons.AddComponent<Animator>().AddState(null, 0, 0, "DeActivateColliders", 1);
+			icons.AddComponent<Animator>().AddState(null, 0, 0.25f, "ActivateColliders", 1);
 			for (int i = 0; i < IconNames.Length; i++)
 			{
 				Obj(MarkerNames[i], icons, 1 + i, 1.6f);
@@ -105,6 +107,7 @@ namespace Host
 			Button("ord_arrow_down", oc, 1, 1.6f);
 			GameObject orderText = Obj("OrderText", oc, 2, 1.6f);
 			Text(orderText, "0");
+			orderText.AddComponent<GetVar>();
 			order.Order = orderText.transform;
 			Button("ord_arrow_up", oc, 3, 1.6f);
 			GameObject buttons = Obj("Buttons", oc, EditorX, 1.2f);
@@ -158,6 +161,19 @@ namespace Host
 				text.AddComponent<txtPushPull>().infoCount = InfoCounts[i];
 				Set(at, TutorNames[i], panel);
 			}
+			// The RP and Swapper help show a module's pointer line and a marker's line.
+			GameObject rpPointer = Kid("pointer", Named("tutorRP"), 1, 4);
+			Look(rpPointer, "pointer");
+			rpPointer.AddComponent<LineRenderer>();
+			LineRenderDummy rpLine = rpPointer.AddComponent<LineRenderDummy>();
+			rpLine.PointerStart = Named("tutorRP").transform;
+			rpLine.PointerFinish = rpPointer.transform;
+			GameObject marker = Kid("marker", Named("tutorSwapper"), 2, 4);
+			Look(marker, "sprites2_31");
+			marker.AddComponent<LineRenderer>();
+			PointOneDummy markerLine = marker.AddComponent<PointOneDummy>();
+			markerLine.PointerStart = Named("tutorSwapper").transform;
+			markerLine.PointerFinish = marker.transform;
 			GameObject objective = Off(Obj("MainObjective", allTutorials, EditorX, ScreenY, -4));
 			objective.tag = "Tutorial";
 			Look(objective, "MainObjective");

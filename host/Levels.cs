@@ -211,6 +211,14 @@ namespace Host
 			return script;
 		}
 
+		// The caption (InfoText's infoCount) under each hand that asks for a tap.
+		static readonly Dictionary<string, int> Captions = new Dictionary<string, int>
+		{
+			["handTapPush"] = 1, ["handTapRotator"] = 1, ["handTapSeqMode"] = 2, ["handTapSeq"] = 2, ["handTapPlay"] = 3, ["handTapPush1"] = 4,
+			["handTapPush2"] = 4, ["handTapSwapper"] = 4, ["handTapRP"] = 5, ["handTapClose"] = 6, ["handTapRotate"] = 7, ["handTapComplete"] = 8,
+			["handTapHelp"] = 9, ["handTapHint"] = 10, ["handTapPO"] = 11, ["handTapPT"] = 11,
+		};
+
 		/// <summary>The hands at their points; fields the script holds but never shows get a bare inactive child.</summary>
 		static void Hands(MonoBehaviour script, params (string field, float x, float y)[] hands)
 		{
@@ -218,6 +226,12 @@ namespace Host
 			{
 				GameObject hand = Off(Kid(h.field, script.gameObject, h.x, h.y));
 				Look(hand, "hand");
+				if (Captions.TryGetValue(h.field, out int info))
+				{
+					GameObject caption = Kid("InfoText", hand, 0, h.y > ScreenY ? -1 : 1);
+					Text(caption);
+					caption.AddComponent<InfoText>().infoCount = info;
+				}
 				Set(script, h.field, hand);
 			}
 			foreach (FieldInfo f in script.GetType().GetFields())

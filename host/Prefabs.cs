@@ -36,6 +36,9 @@ namespace Host
 			}
 			GameObject order = Kid("Order", go, 0.3f, -0.3f);
 			Text(order, "0");
+			order.AddComponent<textMeshOrder>();
+			// The number keeps its place and stays upright as the module turns.
+			order.AddComponent<LockRot>().target2 = go.transform;
 			Set(script, "Order", order);
 		}
 
@@ -124,6 +127,7 @@ namespace Host
 			w.ActivateFX = prefabs["ActivateFx"].transform;
 			GameObject count = Kid("switchCounter", sw, -0.3f, -0.3f);
 			Text(count, "0");
+			count.AddComponent<LockPos>().target2 = sw.transform;
 			w.switchCounter = count.transform;
 			Kids(sw, w, ("PointGizmo", 0, 1));
 
@@ -159,6 +163,9 @@ namespace Host
 			g.DummyUnitPref = dummy.transform;
 			g.generateFxPref = prefabs["GenerateFx"].transform;
 			g.Error = Off(Kid("Error", gen)).transform;
+			GameObject inside = Kid("inside", gen);
+			Look(inside, "generator_inside");
+			inside.AddComponent<rot_inside>();
 			GameObject col = NewPrefab("Collector_W");
 			col.tag = "Unit";
 			Box(col, UnitLayer, 0.5f, 0.5f);
@@ -171,6 +178,7 @@ namespace Host
 			Box(block, BlockLayer, 0.5f, 0.5f);
 			Look(block, "block");
 			block.AddComponent<Block>();
+			block.AddComponent<bounds>();
 
 			for (int i = 0; i < IconNames.Length; i++)
 			{

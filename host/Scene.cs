@@ -91,10 +91,15 @@ namespace Host
 			f.SetValue(target, value);
 		}
 
-		/// <summary>Fills Transform fields with children of the same name at the given local points.</summary>
+		/// <summary>Fills a module's gizmo fields with children of the same name at the given local points.</summary>
 		public static void Kids(GameObject go, object script, params (string name, float x, float y)[] kids)
 		{
-			foreach (var k in kids) Set(script, k.name, Kid(k.name, go, k.x, k.y));
+			foreach (var k in kids)
+			{
+				GameObject gizmo = Kid(k.name, go, k.x, k.y);
+				gizmo.AddComponent<PointGizmo>();
+				Set(script, k.name, gizmo);
+			}
 		}
 
 		public static GameObject Named(string name) { return named[name]; }
@@ -190,6 +195,13 @@ namespace Host
 			tw.InitError = error.transform;
 			tw.Intro = intro.transform;
 			ib.TextWriter = writer.transform;
+			// A rotator turning a cell away, as the intro opens.
+			GameObject rotator = Obj("IntroRotator", intro, IntroX, 3);
+			Look(rotator, "rotator_red");
+			GameObject cell = Obj("IntroCell", rotator, IntroX, 4);
+			Look(cell, "unit_w");
+			rotator.AddComponent<Rotate>().target = cell.transform;
+			Obj("buttons", null, 0, -20).AddComponent<buttons>();
 		}
 
 		// The map's nodes: level, SubCounter (levels done before it), position.

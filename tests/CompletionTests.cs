@@ -151,7 +151,7 @@ namespace Tests
 		{
 			using (Player p = BuildTests.RandomLevel())
 			{
-				p.Type("drag 1 1.6 4 4", "wait 0.1", "click 4 4", "click 4 1.6", "click 6 1.6", "click 7 0.8", "drag 7 1.6 6 6", "wait 0.1",
+				p.Type("drag 1 1.6 4 4", "wait 0.1", "click 4 4", "click 4 1.6", "click 6 1.6", "click 7 0.8", "wait 0.3", "drag 7 1.6 6 6", "wait 0.1",
 					"click 6 6", "drag 4 1.6 6 7", "wait 0.1", "click 5.5 1.6", "drag 5.5 1.6 7 7", "wait 0.1", "click 7 0.8", "key S");
 				Transform level = Player.Find("Level").transform;
 				Assert.Equal("Level", level.tag);

@@ -21,6 +21,8 @@ namespace Tests
 				c.Add("click " + x + " " + y);
 				c.AddRange(menu);
 				c.Add("click 7 0.8");
+				// The palette's icons take taps again once it has opened.
+				c.Add("wait 0.3");
 			}
 			return c.ToArray();
 		}
