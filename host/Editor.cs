@@ -59,7 +59,7 @@ namespace Host
 			}
 			allMenu.iconPref = icons.transform;
 
-			GameObject bot = Off(Obj("BotMenu", allMenuObj, EditorX, 12.8f));
+			GameObject bot = Obj("BotMenu", allMenuObj, EditorX, 12.8f);
 			botMenu bm = bot.AddComponent<botMenu>();
 			bm.buildButton = Button("build", bot, 1, 12.8f).transform;
 			bm.SimulateButton = Button("simulate", bot, 2.3f, 12.8f).transform;
