@@ -1,6 +1,7 @@
-// The start's tutorial objects and level prefabs (Resources "1".."5", "32", "49".."53"). A hand-made
-// level is what Save.SaveLevel builds from a board: generator, collector, blocks, its "Moduls"
-// stock, a Hint component and hidden hint copies of the solution 14 cells to the right.
+// The start's level prefabs (Resources "1".."5", "32", "49".."53"). A hand-made level is what
+// Save.SaveLevel builds from a board: generator, collector, blocks, its "Moduls" stock, a Hint
+// component and hidden hint copies of the solution 14 cells to the right; a guided level also holds
+// its tutorial object.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
