@@ -162,18 +162,15 @@ namespace Host
 				Set(at, TutorNames[i], panel);
 			}
 			// The RP and Swapper help show a module's pointer line and a marker's line.
-			GameObject rpPointer = Kid("pointer", Named("tutorRP"), 1, 4);
-			Look(rpPointer, "pointer");
-			rpPointer.AddComponent<LineRenderer>();
-			LineRenderDummy rpLine = rpPointer.AddComponent<LineRenderDummy>();
-			rpLine.PointerStart = Named("tutorRP").transform;
-			rpLine.PointerFinish = rpPointer.transform;
-			GameObject marker = Kid("marker", Named("tutorSwapper"), 2, 4);
-			Look(marker, "sprites2_31");
-			marker.AddComponent<LineRenderer>();
-			PointOneDummy markerLine = marker.AddComponent<PointOneDummy>();
-			markerLine.PointerStart = Named("tutorSwapper").transform;
-			markerLine.PointerFinish = marker.transform;
+			foreach (var (help, name, sprite, x, line) in new[] { ("tutorRP", "pointer", "pointer", 1, typeof(LineRenderDummy)), ("tutorSwapper", "marker", "sprites2_31", 2, typeof(PointOneDummy)) })
+			{
+				GameObject point = Kid(name, Named(help), x, 4);
+				Look(point, sprite);
+				point.AddComponent<LineRenderer>();
+				Component script = point.AddComponent(line);
+				Set(script, "PointerStart", Named(help));
+				Set(script, "PointerFinish", point);
+			}
 			GameObject objective = Off(Obj("MainObjective", allTutorials, EditorX, ScreenY, -4));
 			objective.tag = "Tutorial";
 			Look(objective, "MainObjective");

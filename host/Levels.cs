@@ -164,23 +164,13 @@ namespace Host
 					Set(t2, "block1", Instantiate("Block", t2.gameObject, 5, 5));
 					Set(t2, "block2", Instantiate("Block", t2.gameObject, 2, 5));
 					Set(t2, "CellGizmo2", Off(Cell(t2.gameObject, t2, 5, 5, "CellGizmo2")));
-					GameObject seq = Off(Kid("SeqText", t2.gameObject, EditorX, ScreenY));
-					Look(seq, "SeqText");
-					Box(seq, IconLayer, 7, 6, false);
-					Text(seq);
-					seq.AddComponent<SeqNumberTxt>();
-					Set(t2, "SeqText", seq);
+					TapText(t2, "SeqText", "SeqText", EditorX, 7, 6).AddComponent<SeqNumberTxt>();
 					Hands(t2, ("handDropPush1", 4, 4), ("handTapPush1", 4, 4), ("handTapRP", 6, IconY), ("handTapClose", DoneX, DoneY), ("handDropPush2", 5, 5),
 						("handTapPush2", 5, 5), ("handTapRotate", 4, IconY), ("handTapSeqMode", SimulateX, MenuY), ("handTapPlay", PlayX, IconY), ("handTapComplete", 4, 7));
 					break;
 				case 3:
 					MonoBehaviour t3 = Guide(root, "Tutorial3", typeof(Tutorial3));
-					GameObject text = Off(Kid("HintText", t3.gameObject, HintX, ScreenY));
-					Look(text, "hintTutorText");
-					Box(text, IconLayer, 6, 4, false);
-					Text(text);
-					text.AddComponent<HintTutorText>();
-					Set(t3, "HintText", text);
+					TapText(t3, "HintText", "hintTutorText", HintX, 6, 4).AddComponent<HintTutorText>();
 					Hands(t3, ("handTapHelp", 4.9f, MenuY), ("handTapHint", 20, 1.5f));
 					break;
 				case 5:
@@ -240,11 +230,21 @@ namespace Host
 					f.SetValue(script, Off(Kid(f.Name, script.gameObject)).transform);
 		}
 
+		/// <summary>A hidden text panel of the tutorial, tapped by name once its typing turns the tap on.</summary>
+		static GameObject TapText(MonoBehaviour tutorial, string field, string sprite, float x, float w, float h)
+		{
+			GameObject text = Off(Kid(field, tutorial.gameObject, x, ScreenY));
+			Look(text, sprite);
+			Box(text, IconLayer, w, h, false);
+			Text(text);
+			Set(tutorial, field, text);
+			return text;
+		}
+
 		/// <summary>A tutorial's marker cell: reports what enters it (on no layer a tap looks at).</summary>
 		static GameObject Cell(GameObject parent, MonoBehaviour tutorial, float x, float y, string name = "CellGizmo")
 		{
-			GameObject cell = Kid(name, parent);
-			cell.transform.position = new Vector3(x, y, 0);
+			GameObject cell = Kid(name, parent, x, y);
 			Box(cell, 0, 0.5f, 0.5f);
 			cell.AddComponent<CellGizmo>().MainTutorial = tutorial.transform;
 			return cell;
