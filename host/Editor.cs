@@ -37,8 +37,15 @@ namespace Host
 					Look(cell, "cell");
 					Box(cell, GridLayer);
 				}
-			GameObject outBlock = Obj("OUTBlock", null, EditorX, 0, 1);
-			outBlock.tag = "Block";
+			// The grid's border, the blocks Clear spares: whatever is carried off the grid runs into it.
+			for (int x = 0; x < 9; x++)
+				for (int y = 2; y < 13; y++)
+					if ((x == 0 || x == 8) != (y == 2 || y == 12))
+					{
+						GameObject outBlock = Obj("OUTBlock", null, x, y, 1);
+						outBlock.tag = "Block";
+						Box(outBlock, BlockLayer, 0.5f, 0.5f);
+					}
 
 			GameObject allMenuObj = Obj("AllMenu", null, EditorX, ScreenY);
 			AllMenu allMenu = allMenuObj.AddComponent<AllMenu>();

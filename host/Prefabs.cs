@@ -70,9 +70,11 @@ namespace Host
 			return go;
 		}
 
-		static GameObject Pointer(string name, GameObject parent)
+		/// <summary>A pointer, hidden unless its script never shows it itself (RP, Switcher).</summary>
+		static GameObject Pointer(string name, GameObject parent, bool shown = false)
 		{
-			GameObject go = Off(Kid(name, parent));
+			GameObject go = Kid(name, parent);
+			go.SetActive(shown);
 			Look(go, "pointer");
 			return go;
 		}
@@ -110,7 +112,7 @@ namespace Host
 			GameObject rp = Module<ab>("RP", false);
 			Look(rp, "rp");
 			ab a = rp.GetComponent<ab>();
-			a.Pointer = Pointer("Pointer", rp).transform;
+			a.Pointer = Pointer("Pointer", rp, true).transform;
 			a.PointerStart = Kid("PointerStart", rp).transform;
 			a.ActivateFX = prefabs["ActivateFx"].transform;
 			Kids(rp, a, ("PointGizmo", 0, 1));
@@ -122,7 +124,7 @@ namespace Host
 			w.bodySprite = body.transform;
 			w.redSprite = Art("switcher_red");
 			w.greenSprite = Art("switcher_green");
-			w.Pointer = Pointer("Pointer", sw).transform;
+			w.Pointer = Pointer("Pointer", sw, true).transform;
 			w.PointerStart = Kid("PointerStart", sw).transform;
 			w.ActivateFX = prefabs["ActivateFx"].transform;
 			GameObject count = Kid("switchCounter", sw, -0.3f, -0.3f);
@@ -152,6 +154,7 @@ namespace Host
 			u.Error = Off(Kid("Error", unit)).transform;
 			Look(u.Error.gameObject, "error");
 			GameObject dummy = NewPrefab("DummyUnit_W");
+			dummy.tag = "Unit";
 			Look(dummy, "unit_w");
 
 			GameObject gen = NewPrefab("Generator");

@@ -1,4 +1,4 @@
-// The start's scene: what the engine would load, built in code (../shared/SCENE.md). Art is a blank
+// The start's scene: what the engine would load, built in code. Art is a blank
 // placeholder sprite with the name the scripts compare, where they compare one.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's object model (namespace UnityEngine): objects, game objects,
 // components, behaviours, transforms, messages, Instantiate and Destroy. It does what the scripts'
-// comments say the engine does (../shared/ENGINE.md) and nothing more.
+// comments say the engine does and nothing more.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -80,6 +80,7 @@ namespace Tests
 				Assert.Null(Player.Find("Level4"));
 				Assert.Empty(GameObject.FindGameObjectsWithTag("Obj"));
 				Assert.Empty(GameObject.FindGameObjectsWithTag("Unit"));
+				Assert.Null(Player.Find("DummyUnit_W"));
 				Assert.NotNull(Player.Find("OUTBlock"));
 				Assert.Contains("sound NodeClose", p.Lines);
 				Assert.EndsWith(" tap", p.Seen("Node4"));

@@ -159,7 +159,10 @@ namespace Tests
 		{
 			using (Player p = Board(Place(1, 2, 4), Place(5, 3, 4, Left)))
 			{
-				p.Type(Play, "wait 2.5");
+				p.Type(Play, "wait 0.4");
+				Assert.NotNull(p.Seen("Pointer"));
+				Assert.InRange(Player.Find("Pointer").transform.position.x, 2.1f, 2.9f);
+				p.Type("wait 2.1");
 				Assert.True(Player.Find("PushPull").GetComponent<PushPull>().green);
 				Assert.Contains("sound ModSound6", p.Lines);
 			}
@@ -177,6 +180,7 @@ namespace Tests
 				Assert.True(Player.Find("PushPull").GetComponent<PushPull>().switchOff);
 				Assert.Equal("Unit_W", Obj(2, 3));
 				Assert.NotNull(p.Seen("Standby"));
+				Assert.StartsWith("  Pointer (1, 3.", p.Seen("Pointer"));
 			}
 		}
 
@@ -246,17 +250,21 @@ namespace Tests
 			}
 		}
 
-		[Fact]
-		public void ACollisionFreezesTheRunUntilTheAlertIsReleased()
+		// Two pushers run into each other, or a red Mover slides off the grid into its border.
+		[Theory]
+		[InlineData(false, 4)]
+		[InlineData(true, 2)]
+		public void ACollisionFreezesTheRunUntilTheAlertIsReleased(bool offGrid, int marks)
 		{
-			using (Player p = Board(Pusher, Puller))
+			using (Player p = offGrid ? Board(Place(3, 7, 10)) : Board(Pusher, Puller))
 			{
 				p.Type("click 3.7 1.6", "wait 2");
+				Assert.DoesNotContain(p.Lines, l => l.StartsWith("Exception"));
 				Assert.True(Var.collision);
 				Assert.Contains("sound AlerSound", p.Lines);
 				Assert.NotNull(p.Seen("CollisionAlert"));
 				List<string> frozen = p.Show().Where(l => l.Contains("Unit_W") || l.Contains("Error")).ToList();
-				Assert.Equal(4, frozen.Count);
+				Assert.Equal(marks, frozen.Count);
 				p.Type("wait 1");
 				Assert.Equal(frozen, p.Show().Where(l => l.Contains("Unit_W") || l.Contains("Error")));
 				p.Type("click 4 7", "wait 0.1");
