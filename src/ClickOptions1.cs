@@ -37,7 +37,10 @@ public class ClickOptions1 : MonoBehaviour {
 	public void  Update (){
 		// Local constant used only for the equality checks on Var flags below.
 		bool n = true;
-		if (Input.GetMouseButtonDown (0)) {
+		// The press is kept in cell and the release in cellUp; a button reacts when both hit it.
+		if (Input.GetMouseButtonDown (0))
+			cell = Physics2D.OverlapPoint (Camera.main.ScreenToWorldPoint (Input.mousePosition), icons);
+		if (Input.GetMouseButtonUp (0)) {
 			pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			// Only colliders on the icon layer can be hit. A click on empty space leaves cellUp
 			// null and nothing below runs.

@@ -36,11 +36,12 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike the other two handlers, this does not hide the node editor panel, so both panels can
-    /// be visible at once.
+    /// Shows only the options panel and marks its button active; the node editor button sprite is
+    /// reset to inactive.
     /// </summary>
     public virtual void OptionsMenu()
     {
+        nodeEditorMenu.gameObject.SetActive(false);
         soundMenu.gameObject.SetActive(true);
         closeMenu.gameObject.SetActive(false);
         ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorInactive;

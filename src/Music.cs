@@ -64,9 +64,9 @@ public class Music : MonoBehaviour
     {
 
 
-        float volume = PlayerPrefs.GetFloat("MusicVolume") * 10;
-        // This stops at 0. Float rounding can leave the value slightly above 0, which would allow
-        // one more step down to a small negative.
+        // Rounded to whole steps, so float error cannot leave a value just above 0 and the step
+        // stops at 0.
+        float volume = Mathf.Round(PlayerPrefs.GetFloat("MusicVolume") * 10);
         if (volume > 0)
         {
             volume -= 1;

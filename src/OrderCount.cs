@@ -151,10 +151,9 @@ public class OrderCount : MonoBehaviour {
 		currentObj.transform.rotation = currentObj.transform.rotation  * Quaternion.Euler(0, 0, 90);
 
 		// eulerAngles.z lies in 0..360 and carries float drift; snapping to the exact quarter
-		// stops error building up over many turns. A value that rounds to 360 matches none of
-		// these and is left unsnapped.
+		// stops error building up over many turns. A value that rounds to 360 snaps to 0.
 		cellCurrentAngle=currentObj.transform.rotation.eulerAngles.z;
-		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle), 0)) {
+		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle) % 360, 0)) {
 			currentObj.transform.rotation = Quaternion.Euler(0, 0, 0);
 		}
 		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle), 90)) {
@@ -173,7 +172,7 @@ public class OrderCount : MonoBehaviour {
 		currentObj.transform.rotation = currentObj.transform.rotation  * Quaternion.Euler(0, 0, -90);
 
 		cellCurrentAngle=currentObj.transform.rotation.eulerAngles.z;
-		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle), 0)) {
+		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle) % 360, 0)) {
 			currentObj.transform.rotation = Quaternion.Euler(0, 0, 0);
 		}
 		if (Mathf.Approximately(Mathf.Round(cellCurrentAngle), 90)) {

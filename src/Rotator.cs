@@ -133,10 +133,10 @@ public class Rotator : MonoBehaviour {
 							// rotator, so cellPos must be set whenever cell is non-null.
 							cell.transform.position = cellPos.transform.position;
 							cellCurrentAngle = cell.transform.rotation.eulerAngles.z;
-							// Euler angles come back as values like 89.99 or 270.0001; rounding
-							// and snapping to a right angle keeps grid alignment from drifting
-							// over many turns.
-							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle), 0))
+							// Euler angles come back as values like 89.99 or 359.9999; rounding
+							// and snapping to a right angle (360 being 0) keeps grid alignment
+							// from drifting over many turns.
+							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle) % 360, 0))
 								cell.transform.rotation = Quaternion.Euler(0, 0, 0);
 							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle), 90))
 								cell.transform.rotation = Quaternion.Euler(0, 0, 90);
@@ -150,7 +150,7 @@ public class Rotator : MonoBehaviour {
 						// currentAngle is re-read after the turn so the next Activate starts from
 						// the new heading, for example 90 becomes 0 for red.
 						currentAngle = transform.rotation.eulerAngles.z;
-						if(Mathf.Approximately(Mathf.Round(currentAngle), 0))
+						if(Mathf.Approximately(Mathf.Round(currentAngle) % 360, 0))
 							transform.rotation = Quaternion.Euler(0, 0, 0);
 						if(Mathf.Approximately(Mathf.Round(currentAngle), 90))
 							transform.rotation = Quaternion.Euler(0, 0, 90);
@@ -182,7 +182,7 @@ public class Rotator : MonoBehaviour {
 							cell.transform.localScale = new Vector3(cell.transform.localScale.x, cell.transform.localScale.y, 1);
 							cell.transform.position = cellPos.transform.position;
 							cellCurrentAngle = cell.transform.rotation.eulerAngles.z;
-							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle), 0))
+							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle) % 360, 0))
 								cell.transform.rotation = Quaternion.Euler(0, 0, 0);
 							if(Mathf.Approximately(Mathf.Round(cellCurrentAngle), 90))
 								cell.transform.rotation = Quaternion.Euler(0, 0, 90);
@@ -194,7 +194,7 @@ public class Rotator : MonoBehaviour {
 						}
 						time=0;
 						currentAngle = transform.rotation.eulerAngles.z;
-						if(Mathf.Approximately(Mathf.Round(currentAngle), 0))
+						if(Mathf.Approximately(Mathf.Round(currentAngle) % 360, 0))
 							transform.rotation = Quaternion.Euler(0, 0, 0);
 						if(Mathf.Approximately(Mathf.Round(currentAngle), 90))
 							transform.rotation = Quaternion.Euler(0, 0, 90);

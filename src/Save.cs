@@ -337,10 +337,14 @@ public class Save : MonoBehaviour
 			}
 		}
 		
-		 GameObject.Find("Moduls1").transform.parent = levelObj.transform;
+		 // The level takes a copy of the counted stock; Moduls1 stays, emptied, for the next capture.
+		 Transform stock = (Transform) Instantiate(GameObject.Find("Moduls1").transform);
+		 stock.parent = levelObj.transform;
 		 GameObject.Find("Generator").transform.parent = levelObj.transform;
 		 GameObject.Find("Collector_W").transform.parent = levelObj.transform;
-		 GameObject.Find("Moduls1").name = "Moduls";
+		 stock.name = "Moduls";
+		 Destroy(GameObject.Find("Moduls1").GetComponent<Moduls>());
+		 GameObject.Find("Moduls1").AddComponent<Moduls>();
 
 
 		

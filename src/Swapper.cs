@@ -165,13 +165,13 @@
                                 this.cell2.transform.rotation = Quaternion.Euler(0, 0, this.pointOneRot);
                             }
                         }
-                        // Colliders are re-enabled only after both moves, and only when no error
-                        // occurred.
-                        if (this.cell1 != null && !this.error)
+                        // Colliders are re-enabled only after both moves, also when an error kept
+                        // them in place.
+                        if (this.cell1 != null)
                         {
                             this.cell1.GetComponent<Collider2D>().enabled = true;
                         }
-                        if (this.cell2 != null && !this.error)
+                        if (this.cell2 != null)
                         {
                             this.cell2.GetComponent<Collider2D>().enabled = true;
                         }

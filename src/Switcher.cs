@@ -129,7 +129,7 @@
                         // Speed 2 moves the pointer at one world unit per second of smoothed time.
                         this.Pointer.position = Vector2.MoveTowards(this.Pointer.position, new Vector2(this.PointGizmo.position.x, this.PointGizmo.position.y), Time.smoothDeltaTime * Var.speed / 2);
                     }
-                    if (this.Pointer.position == ((Vector3) (new Vector2(this.PointGizmo.position.x, this.PointGizmo.position.y))))
+                    if (!this.PointerMoveBack && this.Pointer.position == ((Vector3) (new Vector2(this.PointGizmo.position.x, this.PointGizmo.position.y))))
                     {
                         this.timer += Time.deltaTime;
                         if (this.timer > 0.4f)

@@ -72,7 +72,7 @@ public class ab : MonoBehaviour
                     Pointer.position = Vector2.MoveTowards(Pointer.position, new Vector2(PointGizmo.position.x, PointGizmo.position.y), Time.smoothDeltaTime * Var.speed / 2);
                 }
 
-                if (Pointer.position == (Vector3)new Vector2(PointGizmo.position.x, PointGizmo.position.y))
+                if (!PointerMoveBack && Pointer.position == (Vector3)new Vector2(PointGizmo.position.x, PointGizmo.position.y))
                 {
                     timer += Time.deltaTime;
 

@@ -171,6 +171,11 @@ namespace Tests
 				Assert.Equal(level, Player.Find("Generator").transform.parent);
 				Moduls stock = Kid(level, "Moduls").GetComponent<Moduls>();
 				Assert.Equal(new[] { 1, 0, 1 }, new[] { stock.PushPullCount, stock.RPCount, stock.SwapperCount });
+				p.Type("key S");
+				Transform second = Player.Find("Generator").transform.parent;
+				Assert.NotEqual(level, second);
+				stock = Kid(second, "Moduls").GetComponent<Moduls>();
+				Assert.Equal(new[] { 1, 0, 1 }, new[] { stock.PushPullCount, stock.RPCount, stock.SwapperCount });
 			}
 		}
 	}

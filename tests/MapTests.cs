@@ -66,6 +66,7 @@ namespace Tests
 				Assert.NotNull(p.Seen("SoundMenu"));
 				Assert.Contains("sprite=optionsMenu_active", p.Seen("optionsMenu"));
 				Assert.Contains("sprite=nodeEditor ", p.Seen("nodeEditor") + " ");
+				Assert.Null(p.Seen("NodeEditorText"));
 				p.Type("click -8 4.5");
 				Assert.Null(p.Seen("SoundMenu"));
 				Assert.Contains("sprite=nodeEditor_active", p.Seen("nodeEditor"));
