@@ -83,13 +83,8 @@ namespace Host
 			Look(indicator, "indicator_0");
 			Indicator ind = indicator.AddComponent<Indicator>();
 			for (int i = 0; i < 9; i++) Set(ind, "indicator_" + i, Art("indicator_" + i));
-			GameObject complete = Off(Obj("CompleteAlert", null, EditorX, ScreenY, -3));
+			GameObject complete = Alert("CompleteAlert", null).AddComponent<CompleteAlertText1>().transform.parent.gameObject;
 			complete.tag = "Options";
-			Look(complete, "CompleteAlert");
-			Box(complete, IconLayer, 6, 3);
-			GameObject completeText = Kid("CompleteAlertText", complete);
-			Text(completeText);
-			completeText.AddComponent<CompleteAlertText1>();
 			ind.completeAlert = complete.transform;
 			cam().CompleteAlert = complete.transform;
 			allMenu.Indicator = indicator.transform;
@@ -194,9 +189,9 @@ namespace Host
 		}
 
 		/// <summary>An alert window and its text object, which gets the typing script.</summary>
-		static GameObject Alert(string name, GameObject parent)
+		static GameObject Alert(string name, GameObject parent, float x = EditorX)
 		{
-			GameObject alert = Off(Obj(name, parent, EditorX, ScreenY, -3));
+			GameObject alert = Off(Obj(name, parent, x, ScreenY, -3));
 			Look(alert, name);
 			Box(alert, IconLayer, 6, 3);
 			GameObject text = Kid(name + "Text", alert);

@@ -303,13 +303,8 @@ namespace Host
 			Button("closeApplication", quit, MapX, ScreenY, "Untagged");
 			mm.closeMenu = quit.transform;
 
-			GameObject alert = Off(Obj("HintPointsAlert", null, MapX, ScreenY, -3));
+			GameObject alert = Alert("HintPointsAlert", null, MapX).AddComponent<HintPointsAlertText>().transform.parent.gameObject;
 			alert.tag = "Options";
-			Look(alert, "HintPointsAlert");
-			Box(alert, IconLayer, 6, 3);
-			GameObject alertText = Kid("HintPointsAlertText", alert);
-			Text(alertText);
-			alertText.AddComponent<HintPointsAlertText>();
 			Set(cam(), "HintAlert", alert);
 		}
 
