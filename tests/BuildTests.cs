@@ -1,4 +1,4 @@
-// Jobs C1 to C6: placing, help, moving, deleting and setting up modules in build mode.
+// Placing, help, moving, deleting and setting up modules in build mode.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs E1 to E4: completing levels, hints, Escape and the level authoring tool.
+// Completing levels, hints, Escape and the level authoring tool.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs B1 to B4: opening levels, the camera fades, random levels, saving and restoring the board.
+// Opening levels, the camera fades, random levels, saving and restoring the board.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

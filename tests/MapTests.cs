@@ -1,4 +1,4 @@
-// Jobs A3, A4 and A5: the map's state from progress, its menus, the volume settings.
+// The map's state from progress, its menus, the volume settings.
 using System.Linq;
 using UnityEngine;
 using Xunit;

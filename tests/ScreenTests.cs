@@ -1,4 +1,4 @@
-// Jobs G1 to G6: typed texts, menus' sprites, visibility, followers and lines, effects and the palette, keys and gizmos.
+// Typed texts, menus' sprites, visibility, followers and lines, effects and the palette, keys and gizmos.
 using System.Collections.Generic;
 using System.Linq;
 using Host;

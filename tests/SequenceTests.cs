@@ -1,4 +1,4 @@
-// Jobs D1 to D13: sequence mode on the random level 49 of BuildTests (generator (2,3), blocks (1,5) (1,6)).
+// Sequence mode on the random level 49 of BuildTests (generator (2,3), blocks (1,5) (1,6)).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

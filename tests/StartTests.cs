@@ -1,4 +1,4 @@
-// Jobs A1 and A2: first launch, later launch, the intro.
+// First launch, later launch, the intro.
 using System.Linq;
 using UnityEngine;
 using Xunit;

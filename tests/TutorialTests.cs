@@ -1,4 +1,4 @@
-// Jobs F1 to F5: the guided levels, played as their hands show, and the steps they refuse out of turn.
+// The guided levels, played as their hands show, and the steps they refuse out of turn.
 using System.Linq;
 using UnityEngine;
 using Xunit;
