@@ -109,9 +109,9 @@ namespace Host
 			s.ActivateFX = prefabs["ActivateFx"].transform;
 			Kids(spin, s, ("PointGizmo", 0, 1));
 
-			GameObject rp = Module<ab>("RP", false);
+			GameObject rp = Module<RPModule>("RP", false);
 			Look(rp, "rp");
-			ab a = rp.GetComponent<ab>();
+			RPModule a = rp.GetComponent<RPModule>();
 			a.Pointer = Pointer("Pointer", rp, true).transform;
 			a.PointerStart = Kid("PointerStart", rp).transform;
 			a.ActivateFX = prefabs["ActivateFx"].transform;

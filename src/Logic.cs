@@ -178,7 +178,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "RP")
 			{
-				if (j.GetComponent<ab>().activate == t || j.GetComponent<ab>().activate2 == t)
+				if (j.GetComponent<RPModule>().activate == t || j.GetComponent<RPModule>().activate2 == t)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -581,7 +581,7 @@ public class Logic : MonoBehaviour
 					if (cell.name == "RP")
 					{
 						cellcolor = "none";
-						if (cell.GetComponent<ab>().switchOff == t)
+						if (cell.GetComponent<RPModule>().switchOff == t)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";

@@ -5,7 +5,7 @@ using UnityEngine;
 /// returns and passes the turn on.
 /// </summary>
 [System.Serializable]
-public class ab : MonoBehaviour
+public class RPModule : MonoBehaviour
 {
     
 	/// <summary>
