@@ -54,8 +54,6 @@ public class ClickOptions : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Var flags are compared against this value instead of the literal true.
-		bool active = true;
 		float camX;
 		if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape)) {
 			camX = gameObject.transform.position.x;
@@ -153,15 +151,15 @@ public class ClickOptions : MonoBehaviour
 				// Option buttons are ignored while a tutorial window is open.
 				if (go.Length == 0 && cell.tag == "Options") {
 					if (cell.name == "options") {
-						if (Var.simulate == active) {
+						if (Var.simulate) {
 							UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 						}
 						UnityEngine.GameObject.Find("Main Camera").SendMessage("Options");
 						UnityEngine.GameObject.Find("Audio").SendMessage("MainMenuPlay");
 					}
 					if (cell.name == "build") {
-						if (Var.simulate == active) {
-							if (Var.simulate == active) {
+						if (Var.simulate) {
+							if (Var.simulate) {
 								UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 							}
 							UnityEngine.GameObject.Find("Main Camera").SendMessage("BuildMode");
@@ -176,7 +174,7 @@ public class ClickOptions : MonoBehaviour
 						if (Var.collision == false && Var.orderError == false && Var.moduleError == false && nc < 49) {
 							go = UnityEngine.GameObject.FindGameObjectsWithTag("SoundMenu");
 							if (go.Length == 0) {
-								if (Var.simulate == active) {
+								if (Var.simulate) {
 									UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 								}
 								// The layout is saved only in build mode, before the hint screen
@@ -258,7 +256,7 @@ public class ClickOptions : MonoBehaviour
 						if (cell.name == "play" && Var.collision == false && Var.orderError == false && Var.moduleError == false) {
 							// In step mode, pressing any play speed also advances one pending
 							// step.
-							if (Var.step == active) {
+							if (Var.step) {
 								Var.nextStep = true;
 							}
 							// Play speeds are 3, 6 and 10. The step button sets the speed to 0.
@@ -267,7 +265,7 @@ public class ClickOptions : MonoBehaviour
 							UnityEngine.GameObject.Find("Audio").SendMessage("PlayPlay");
 						}
 						if (cell.name == "play2" && Var.collision == false && Var.orderError == false && Var.moduleError == false) {
-							if (Var.step == active) {
+							if (Var.step) {
 								Var.nextStep = true;
 							}
 							Var.speed = 6;
@@ -275,7 +273,7 @@ public class ClickOptions : MonoBehaviour
 							UnityEngine.GameObject.Find("Audio").SendMessage("PlayPlay");
 						}
 						if (cell.name == "play3" && Var.collision == false && Var.orderError == false && Var.moduleError == false) {
-							if (Var.step == active) {
+							if (Var.step) {
 								Var.nextStep = true;
 							}
 							Var.speed = 10;
@@ -364,7 +362,7 @@ public class ClickOptions : MonoBehaviour
 			if (cellUp != null) {
 				// Releasing on any error alert leaves the simulation and returns to build mode.
 				if (cellUp.name == "OrderAlert" || cellUp.name == "CollisionAlert" || cellUp.name == "ModuleAlert") {
-					if (Var.simulate == active) {
+					if (Var.simulate) {
 						UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 					}
 					UnityEngine.GameObject.Find("Main Camera").SendMessage("BuildMode");
@@ -376,8 +374,8 @@ public class ClickOptions : MonoBehaviour
 			if (cellObjUp != null) {
 				// A press and a release both on a module during simulation stop the simulation and
 				// return to build mode.
-				if (cellObj != null && Var.simulate == active) {
-					if (Var.simulate == active) {
+				if (cellObj != null && Var.simulate) {
+					if (Var.simulate) {
 						UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 					}
 					UnityEngine.GameObject.Find("Main Camera").SendMessage("BuildMode");

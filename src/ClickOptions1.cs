@@ -35,8 +35,6 @@ public class ClickOptions1 : MonoBehaviour {
 
 	//Check touch on Menu Item
 	public void  Update (){
-		// Local constant used only for the equality checks on Var flags below.
-		bool n = true;
 		// The press is kept in cell and the release in cellUp; a button reacts when both hit it.
 		if (Input.GetMouseButtonDown (0))
 			cell = Physics2D.OverlapPoint (Camera.main.ScreenToWorldPoint (Input.mousePosition), icons);
@@ -85,12 +83,12 @@ public class ClickOptions1 : MonoBehaviour {
 						if(cellUp.name == "options" && cell.name == "options"){
 							// Leaving simulation through options first resets the Play buttons to
 							// Step.
-							if(Var.simulate == n) GameObject.Find("SimulateMenu").SendMessage("StepInactive"); //change Play to Step
+							if(Var.simulate) GameObject.Find("SimulateMenu").SendMessage("StepInactive"); //change Play to Step
 							GameObject.Find("Main Camera").SendMessage("Options");//change camera
 						}
 						//build
 						if(cellUp.name == "build" && cell.name == "build" || cellUp.name == "OrderAlert" && cell.name == "OrderAlert"){
-							if(Var.simulate == n) GameObject.Find("SimulateMenu").SendMessage("StepInactive"); //change Play to Step
+							if(Var.simulate) GameObject.Find("SimulateMenu").SendMessage("StepInactive"); //change Play to Step
 							GameObject.Find("Main Camera").SendMessage("BuildMode");//change camera
 							// Both flags are cleared after the camera switch so the next
 							// simulation starts from a stopped state.
@@ -99,7 +97,7 @@ public class ClickOptions1 : MonoBehaviour {
 						}
 						//hint
 						if(cellUp.name == "hint" && cell.name == "hint" && !Var.collision && !Var.orderError && !Var.moduleError){
-							if(Var.simulate == n) GameObject.Find("SimulateMenu").SendMessage("StepInactive");   //change Play to Step
+							if(Var.simulate) GameObject.Find("SimulateMenu").SendMessage("StepInactive");   //change Play to Step
 							// The layout is saved only from build mode, so a running simulation's
 							// state is never written.
 							if(!Var.simulate) this.gameObject.SendMessage("Save");
@@ -171,17 +169,17 @@ public class ClickOptions1 : MonoBehaviour {
 							if(cellUp.name == "play" && cell.name=="play" && !Var.collision && !Var.orderError && !Var.moduleError){
 								// Pressing a play speed while stepping also advances one pending
 								// step.
-								if(Var.step == n) Var.nextStep = true;
+								if(Var.step) Var.nextStep = true;
 								Var.speed = 2;
 								GameObject.Find("SimulateMenu").SendMessage("Play1Active");	//change Step to Play
 							}
 							if(cellUp.name == "play2" && cell.name=="play2" && !Var.collision && !Var.orderError && !Var.moduleError){
-								if(Var.step == n) Var.nextStep = true;
+								if(Var.step) Var.nextStep = true;
 								Var.speed = 3;
 								GameObject.Find("SimulateMenu").SendMessage("Play2Active");
 							}
 							if(cellUp.name == "play3" && cell.name=="play3" && !Var.collision && !Var.orderError && !Var.moduleError){
-								if(Var.step == n) Var.nextStep = true;
+								if(Var.step) Var.nextStep = true;
 								Var.speed = 4;
 								GameObject.Find("SimulateMenu").SendMessage("Play3Active");
 							}

@@ -22,9 +22,8 @@ public class Collector : MonoBehaviour
 
     public void Update()
     {
-        bool n = true;
         //errCheck to hide error
-        if (!Var.collision && errCheck == n)
+        if (!Var.collision && errCheck)
         {
             errCheck = false;
             ErrorOff();

@@ -26,8 +26,7 @@ public class CompleteAlertText1 : MonoBehaviour
 
     public void Update()
     {
-        bool n = true;
-        if (write == n)
+        if (write)
         {
             if (counter != strArr.Length)
                 timer += Time.deltaTime;

@@ -105,8 +105,6 @@ public class Drop : MonoBehaviour {
 
 
 
-		// dj is always true, so every "== dj" test below is the same as testing the flag itself.
-		bool dj = true; 
 
 		if(Input.GetMouseButtonDown(0)&&!Var.simulate)
 		    {
@@ -132,10 +130,10 @@ public class Drop : MonoBehaviour {
 
 		// A drag starts only once the pointer has moved more than 0.1 world units from the press
 		// point. A smaller move followed by a release is handled as a click further down.
-		if (check == dj)
+		if (check)
 		    mouseDist = Vector2.Distance(mouseFirstPos, Camera.main.ScreenToWorldPoint (Input.mousePosition));
 				
-		if (cell!=null&&mouseDist>0.1f&&check == dj) 
+		if (cell!=null&&mouseDist>0.1f&&check) 
 		    {
 				mouseDist = 0;
 				drag = true;
@@ -270,7 +268,7 @@ public class Drop : MonoBehaviour {
 				}	
 		}
 
-		if(cell!=null&&drag==dj)
+		if(cell!=null&&drag)
 		{	
 			// The collider is turned off while dragging so point queries on the icons layer do not
 			// hit the dragged icon itself.
@@ -283,7 +281,7 @@ public class Drop : MonoBehaviour {
 		}	
 		
 			
-		if (Input.GetMouseButtonUp (0) && drag == dj)
+		if (Input.GetMouseButtonUp (0) && drag)
 		    {
 			check = false;
 			drag = false;
@@ -513,7 +511,7 @@ public class Drop : MonoBehaviour {
 
 		
 		// This is a click: the button was released without a drag having started.
-		if(Input.GetMouseButtonUp (0)&& !drag&& check==dj)
+		if(Input.GetMouseButtonUp (0)&& !drag&& check)
 		    {
 			cell = Physics2D.OverlapPoint(pos,icons);
 

@@ -28,9 +28,8 @@ public class Generator : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-	    bool c = true;
 		// Hides the error marker only once Var.collision clears after ErrorOn set errCheck.
-		if(!Var.collision && errCheck == c){
+		if(!Var.collision && errCheck){
 			errCheck = false;
 			ErrorOff();
 		}

@@ -22,10 +22,9 @@ public class Hint : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-	    bool r = true;
 		// Search animation: one effect every 0.2 s at random spots for c = 0..8; at c == 10 the
 		// hint is given and input is enabled again.
-		if(hintStart == r){
+		if(hintStart){
 			timer += Time.deltaTime;
 			if(timer > 0.2f){
 				// Random.Range with ints excludes the max, so x is 15..21 and y is 3..11.
@@ -71,8 +70,7 @@ public class Hint : MonoBehaviour {
 	}
 	
 	public virtual void  SetupHint (){
-	    bool isSet = true;
-		if(PlayerPrefs.HasKey( "Hint" + gameObject.name) == isSet){
+		if(PlayerPrefs.HasKey( "Hint" + gameObject.name)){
 			activeHints = PlayerPrefs.GetString("Hint" + gameObject.name);
 			// Stored names are separated by single spaces; each must match a scene object, or Find
 			// returns null.
@@ -91,7 +89,6 @@ public class Hint : MonoBehaviour {
 	}
 	
 	public virtual void  GetHint (){
-	    bool isSet = true;
 		string findInfo = null;
 		string newHint = null;
 		var findHints = GameObject.FindGameObjectsWithTag("Hint");
@@ -99,7 +96,7 @@ public class Hint : MonoBehaviour {
 		var r1 = Random.Range(0, findHints.Length);
 		if(findHints.Length != 0){
 		
-			if(PlayerPrefs.HasKey( "Hint" + gameObject.name) == isSet){
+			if(PlayerPrefs.HasKey( "Hint" + gameObject.name)){
 				findInfo = PlayerPrefs.GetString("Hint" + gameObject.name);
 				newHint = findHints[r1].name;
 				// Appends the new name with a space to match the split in SetupHint.

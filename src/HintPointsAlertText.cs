@@ -19,8 +19,7 @@ public class HintPointsAlertText : MonoBehaviour {
 		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingOrder = 2;
 	}
 	public virtual void  Update (){
-	    bool c = true;
-		if(write == c){
+		if(write){
 			// The timer stops once all letters are shown.
 			if(counter != (strArr.Length)){ timer += Time.deltaTime;}
 			if(timer > 0.01f && counter != (strArr.Length)){

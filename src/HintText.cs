@@ -17,8 +17,7 @@ public class HintText : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){
-	    bool c = true;
-		if(write == c){
+		if(write){
 			if(counter != (strArr.Length)){ timer += Time.deltaTime;}
 			if(timer > 0.02f && counter != (strArr.Length)){
 				timer = 0f;

@@ -19,8 +19,7 @@ public class HintTutorText : MonoBehaviour {
 		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingOrder = 1;
 	}
 	public virtual void  Update (){
-	    bool c = true;
-		if(write == c){
+		if(write){
 			if(counter != (strArr.Length)){ timer += Time.deltaTime;}
 			if(timer > 0.005f && counter != (strArr.Length)){
 				timer = 0f;

@@ -43,8 +43,7 @@ public class InfoText : MonoBehaviour {
 		Write();
 	}
 	public virtual void  Update (){
-	    bool c = true;
-		if(write == c){
+		if(write){
 			if(counter != (strArr.Length)){ timer += Time.deltaTime;}
 			if(timer > 0.01f && counter != (strArr.Length)){
 				timer = 0f;

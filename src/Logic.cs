@@ -124,13 +124,12 @@ public class Logic : MonoBehaviour
 	
 	public void StepsOn () 
 	{
-		bool t = true;
 		GameObject[] Objects = GameObject.FindGameObjectsWithTag("Obj");
 		foreach (GameObject j in Objects)
 		{
 			if (j.name == "PushPull")
 			{
-				if (j.GetComponent<PushPull>().activate == t)
+				if (j.GetComponent<PushPull>().activate)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -142,7 +141,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "Rotator")
 			{
-				if (j.GetComponent<Rotator>().activate == t)
+				if (j.GetComponent<Rotator>().activate)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -154,7 +153,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "Mover")
 			{
-				if (j.GetComponent<Mover>().activate == t)
+				if (j.GetComponent<Mover>().activate)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -166,7 +165,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "Spiner")
 			{
-				if (j.GetComponent<Spiner>().activate == t)
+				if (j.GetComponent<Spiner>().activate)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -178,7 +177,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "RP")
 			{
-				if (j.GetComponent<RPModule>().activate == t || j.GetComponent<RPModule>().activate2 == t)
+				if (j.GetComponent<RPModule>().activate || j.GetComponent<RPModule>().activate2)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -190,7 +189,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "Switcher")
 			{
-				if (j.GetComponent<Switcher>().activate == t || j.GetComponent<Switcher>().activate2 == t)
+				if (j.GetComponent<Switcher>().activate || j.GetComponent<Switcher>().activate2)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -202,7 +201,7 @@ public class Logic : MonoBehaviour
 			
 			if (j.name == "Swapper")
 			{
-				if (j.GetComponent<Swapper>().activate == t)
+				if (j.GetComponent<Swapper>().activate)
 				{
 					j.SendMessage("SelectOn");
 				}
@@ -231,15 +230,14 @@ public class Logic : MonoBehaviour
 	public void Update () 
 	{
 	
-		bool t = true;
-		if (Var.step == t)
+		if (Var.step)
 		{
 			StepsOn();
 		}
 		
-		if (Var.simulate == t && Var.speed != 0)
+		if (Var.simulate && Var.speed != 0)
 		{		
-			if (st == t && Var.step == false)
+			if (st && Var.step == false)
 			{	
 				// All modules in the sequence have fired and the short delay has expired, so the
 				// generator is pulsed and the sequence restarts from the first module. The 0.01 s
@@ -263,7 +261,7 @@ public class Logic : MonoBehaviour
 						// is set true again. Nothing in this class sets it true except StartSeq.
 						st = false;
 						seq ++;
-						if (Var.step == t)
+						if (Var.step)
 						{
 							// In step mode, speed is set to 0 after every single activation, which
 							// pauses the run until the next step request sets it again.
@@ -285,7 +283,7 @@ public class Logic : MonoBehaviour
 			
 			// Manual stepping: fires exactly one module, or pulses the generator once the list is
 			// exhausted, each time the next step is requested.
-			if (st == t && Var.nextStep == t && Var.step == t && Var.speed != 0)
+			if (st && Var.nextStep && Var.step && Var.speed != 0)
 			{
 				StepsOn();
 				
@@ -304,7 +302,7 @@ public class Logic : MonoBehaviour
 					st = false;
 					seq ++;
 					StepsOn();
-					if (Var.step == t)
+					if (Var.step)
 					{
 						Var.speed = 0;
 						StepsOn();
@@ -497,7 +495,6 @@ public class Logic : MonoBehaviour
 	/// </summary>
 	public void Save ()
 	{
-		bool t = true;
 		string key = null;
 		string value = null;
 		string cellname;
@@ -528,12 +525,12 @@ public class Logic : MonoBehaviour
 					
 					if (cell.name == "PushPull")
 					{
-						if (cell.GetComponent<PushPull>().red == t)
+						if (cell.GetComponent<PushPull>().red)
 							cellcolor = "Red";
 						else
 							cellcolor = "Green";
 							
-						if (cell.GetComponent<PushPull>().switchOff == t)
+						if (cell.GetComponent<PushPull>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -541,12 +538,12 @@ public class Logic : MonoBehaviour
 						
 					if (cell.name == "Rotator")
 					{
-						if (cell.GetComponent<Rotator>().red == t)
+						if (cell.GetComponent<Rotator>().red)
 							cellcolor = "Red";
 						else
 							cellcolor = "Green";
 							
-						if (cell.GetComponent<Rotator>().switchOff == t)
+						if (cell.GetComponent<Rotator>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -554,12 +551,12 @@ public class Logic : MonoBehaviour
 					
 					if (cell.name == "Mover")
 					{
-						if (cell.GetComponent<Mover>().red == t)
+						if (cell.GetComponent<Mover>().red)
 							cellcolor = "Red";
 						else
 							cellcolor = "Green";
 							
-						if (cell.GetComponent<Mover>().switchOff == t)
+						if (cell.GetComponent<Mover>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -567,12 +564,12 @@ public class Logic : MonoBehaviour
 					
 					if (cell.name == "Spiner")
 					{
-						if (cell.GetComponent<Spiner>().red == t)
+						if (cell.GetComponent<Spiner>().red)
 							cellcolor = "Red";
 						else
 							cellcolor = "Green";
 							
-						if (cell.GetComponent<Spiner>().switchOff == t)
+						if (cell.GetComponent<Spiner>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -581,7 +578,7 @@ public class Logic : MonoBehaviour
 					if (cell.name == "RP")
 					{
 						cellcolor = "none";
-						if (cell.GetComponent<RPModule>().switchOff == t)
+						if (cell.GetComponent<RPModule>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -590,7 +587,7 @@ public class Logic : MonoBehaviour
 					if (cell.name == "Switcher")
 					{
 						cellcolor = "" + cell.GetComponent<Switcher>().switchCountMax;
-						if (cell.GetComponent<Switcher>().switchOff == t)
+						if (cell.GetComponent<Switcher>().switchOff)
 							cellswitcher = "true";
 						else
 							cellswitcher = "false";
@@ -619,17 +616,17 @@ public class Logic : MonoBehaviour
 					string pointTwoX;
 					string pointTwoY;
 					
-					if (cell.GetComponent<Swapper>().switchOff == t)
+					if (cell.GetComponent<Swapper>().switchOff)
 						switch_off = "true";
 					else
 						switch_off = "false";
 					
-					if (cell.GetComponent<Swapper>().POactive == t)
+					if (cell.GetComponent<Swapper>().POactive)
 						pointOne = "true";
 					else
 						pointOne = "false";
 					
-					if (cell.GetComponent<Swapper>().PTactive == t)
+					if (cell.GetComponent<Swapper>().PTactive)
 						pointTwo = "true";
 					else
 						pointTwo = "false";

@@ -88,11 +88,10 @@ public class PushPull : MonoBehaviour
     {
         // Phases run one after another: pointerMove reaches the block, then pointerMoveToPull or
         // pointerMoveToPush carries it, then pointerMoveBack retracts.
-        bool ea = true;
 
         if (!switchOff)
         {
-            if (pointerMove == ea && red == ea)
+            if (pointerMove && red)
             {
                 // Speed is Var.speed * 1.5 units per second, so at speed 2 the pointer moves 3
                 // units per second.
@@ -111,7 +110,7 @@ public class PushPull : MonoBehaviour
             }
 
             // A collision flagged by any machine freezes the carry in place.
-            if (pointerMoveToPull == ea && Var.collision == false)
+            if (pointerMoveToPull && Var.collision == false)
             {
                 timer += Time.deltaTime;
                 // A 0.1 second pause after grabbing before the carry starts.
@@ -139,7 +138,7 @@ public class PushPull : MonoBehaviour
                 }
             }
 
-            if (pointerMove == ea && green == ea)
+            if (pointerMove && green)
             {
                 PointerFinish.position = Vector2.MoveTowards(PointerFinish.position, new Vector2(PullGizmo.position.x, PullGizmo.position.y), Time.smoothDeltaTime * Var.speed * 1.5f);
 
@@ -151,7 +150,7 @@ public class PushPull : MonoBehaviour
                     GameObject.Find("Audio").SendMessage("ModSoundPlay", 2);
                 }
             }
-            if (pointerMoveToPush == ea && Var.collision == false)
+            if (pointerMoveToPush && Var.collision == false)
             {
                 timer += Time.deltaTime;
                 if (timer > 0.1f)
@@ -176,7 +175,7 @@ public class PushPull : MonoBehaviour
             }
             
             // The retract phase stalls while Var.speed is 0.
-            if (pointerMoveBack == ea && Var.speed != 0)
+            if (pointerMoveBack && Var.speed != 0)
             { 
                 timer += Time.deltaTime;
                 
@@ -204,7 +203,7 @@ public class PushPull : MonoBehaviour
         }
 
         // A machine on standby still consumes its turn and passes it straight on.
-        if (switchOff == ea && activate == ea && Var.speed != 0)
+        if (switchOff && activate && Var.speed != 0)
         {
             activate = false;
             GameObject.Find("Main Camera").SendMessage("StartSeq");
@@ -216,11 +215,10 @@ public class PushPull : MonoBehaviour
     /// </summary>
     public virtual void Activate()
     {
-        bool cx = true;
         timer = 0;
         if (!switchOff)
         {
-            if (red == cx)
+            if (red)
             {
                 cell = Physics2D.OverlapPoint(new Vector2(PushGizmo.position.x, PushGizmo.position.y), obj);
                 if (cell != null)
@@ -244,7 +242,7 @@ public class PushPull : MonoBehaviour
                 }
             }
 
-            if (green == cx)
+            if (green)
             {
                 cell = Physics2D.OverlapPoint(new Vector2(PullGizmo.position.x, PullGizmo.position.y), obj);
                 if (cell != null)
@@ -291,15 +289,14 @@ public class PushPull : MonoBehaviour
     /// </summary>
     public virtual void RP()
     {
-        bool c = true;
 
         sets = true;
-        if (red == c && sets == c)
+        if (red && sets)
         {
             sets = false;
             SetGreen();
         }
-        if(green == c && sets == c)
+        if(green && sets)
         {
             sets = false;
             SetRed();
@@ -324,7 +321,6 @@ public class PushPull : MonoBehaviour
     /// </summary>
     public virtual void Switch()
     {
-        bool c = true;
 
         if (!switchOff)
         {
@@ -332,7 +328,7 @@ public class PushPull : MonoBehaviour
             switchOff = true;
             Standby.gameObject.SetActive(true);
         }
-        else if (switchOff == c)
+        else if (switchOff)
         {
             switchOff = false;
             Standby.gameObject.SetActive(false);

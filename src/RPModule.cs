@@ -58,12 +58,11 @@ public class RPModule : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        bool cz = true;
 
         if (!switchOff)
 		{
             // Runs when Activate found an object; activate2 covers the case with no object.
-            if (activate == cz && Var.speed != 0)
+            if (activate && Var.speed != 0)
             {
                 if (!PointerMoveBack)
                 {
@@ -81,7 +80,7 @@ public class RPModule : MonoBehaviour
                     if (timer > 0.4f)
                     {
 
-                        if (rp == cz)
+                        if (rp)
                         {
                             // Sends RP with no argument to whatever object sits at the gizmo.
                             cell.SendMessage("RP");
@@ -95,7 +94,7 @@ public class RPModule : MonoBehaviour
                 }
                 // The same timer is reused, so after the reset it waits another 0.4 seconds before
                 // returning.
-                if (PointerMoveBack == cz)
+                if (PointerMoveBack)
                 {
                     timer += Time.deltaTime;
                     if (timer > 0.4f)
@@ -115,12 +114,12 @@ public class RPModule : MonoBehaviour
 
             }
             // With no target, plays the effect only and hands the turn on after 0.1 seconds.
-            if (activate2 == cz && Var.speed != 0)
+            if (activate2 && Var.speed != 0)
             {
                 timer += Time.deltaTime;
                 if (timer > 0.1f)
                 {
-                    if (rp == cz)
+                    if (rp)
                     {
                         rp = false;
                         Instantiate(ActivateFX, gameObject.transform.position, Quaternion.identity);
@@ -132,7 +131,7 @@ public class RPModule : MonoBehaviour
         }
         
 	    // && binds tighter than ||, so the speed check applies only to the activate2 branch.
-	    if (switchOff == cz && activate == cz || switchOff == cz && activate2 == cz && Var.speed != 0)
+	    if (switchOff && activate || switchOff && activate2 && Var.speed != 0)
 	    {
 	        activate = false;
 	        activate2 = false;
@@ -160,7 +159,6 @@ public class RPModule : MonoBehaviour
 
     public virtual void Switch()
     {
-        bool c = true;
 
         if (!switchOff)
         {
@@ -169,7 +167,7 @@ public class RPModule : MonoBehaviour
             switchOff = true;
             Standby.gameObject.SetActive(true);
         }
-        else if (switchOff == c)
+        else if (switchOff)
         {
             switchOff = false;
             Standby.gameObject.SetActive(false);

@@ -46,10 +46,9 @@ public class SeqNumberTxt : MonoBehaviour
 
 	{
 	
-			bool def = true;
 	
 
-			if (write == def)
+			if (write)
 	
 			{
 	

@@ -70,13 +70,12 @@ public class Spiner : MonoBehaviour
 	
 	{
 		
-		bool def = true;
 
 		if (switchOff == false)
 
 		{
 			
-			if (activate == def && Var.speed != 0)
+			if (activate && Var.speed != 0)
 				
 			{
 				
@@ -124,7 +123,7 @@ public class Spiner : MonoBehaviour
 				
 			}
 			
-			if (rotorMove == def)
+			if (rotorMove)
 
 			{
 				
@@ -148,7 +147,7 @@ public class Spiner : MonoBehaviour
 			}
 			
 			
-			if (rotate == def && red == def && Var.collision == false)
+			if (rotate && red && Var.collision == false)
 
 			{
 
@@ -190,7 +189,7 @@ public class Spiner : MonoBehaviour
 			}
 			
 			
-			if (rotate == def && green == def && Var.collision == false)
+			if (rotate && green && Var.collision == false)
 				
 			{
 				
@@ -232,7 +231,7 @@ public class Spiner : MonoBehaviour
 
 			}
 			
-			if (rotorMoveback == def)
+			if (rotorMoveback)
 
 			{
 				
@@ -265,7 +264,7 @@ public class Spiner : MonoBehaviour
 		}
 		
 		
-		if (switchOff == def && activate == def && Var.speed != 0)
+		if (switchOff && activate && Var.speed != 0)
 
 		{
 			
@@ -373,11 +372,10 @@ public class Spiner : MonoBehaviour
 
 	{
 		
-		bool def = true;
 		
 		sets = true;
 
-		if (red == def && sets == def)
+		if (red && sets)
 			
 		{
 			
@@ -387,7 +385,7 @@ public class Spiner : MonoBehaviour
 			
 		}
 		
-		if (green == def && sets == def)
+		if (green && sets)
 			
 		{
 			
@@ -403,7 +401,6 @@ public class Spiner : MonoBehaviour
 
 	{
 		
-		bool def = true;
 		
 		if (switchOff == false)
 			
@@ -417,7 +414,7 @@ public class Spiner : MonoBehaviour
 			
 		}
 		
-		else if (switchOff == def)
+		else if (switchOff)
 			
 		{
 			

@@ -56,9 +56,6 @@ public class Tutorial2 : MonoBehaviour
 
     public virtual void Update()
     {
-        // Compared against Var.step below, so the play tap only requests a next step when step
-        // mode is on.
-        bool n = true;
         if(Input.GetMouseButtonDown(0))
         {
             // A tap counts only when the press and the release hit a collider with the same name,
@@ -173,7 +170,7 @@ public class Tutorial2 : MonoBehaviour
                 if(cell2.name == "play" && tapCount == 10)
                 {
                     tapCount = 11;
-                    if(Var.step == n) Var.nextStep = true;
+                    if(Var.step) Var.nextStep = true;
                     Var.speed = 2;
                     handTapPlay.gameObject.SetActive(false);
                     GameObject.Find("SimulateMenu").SendMessage("Play1Active");
