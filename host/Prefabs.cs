@@ -12,7 +12,7 @@ namespace Host
 		/// <summary>A copy of a prefab under a parent at a world point, as a scene object.</summary>
 		public static GameObject Instantiate(string prefab, GameObject parent, float x, float y)
 		{
-			GameObject go = (GameObject)Object.Instantiate(prefabs[prefab]);
+			GameObject go = Object.Instantiate(prefabs[prefab]);
 			go.name = prefab;
 			if (parent != null) go.transform.parent = parent.transform;
 			go.transform.position = new Vector3(x, y, 0);

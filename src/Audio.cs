@@ -78,7 +78,7 @@ public class Audio : MonoBehaviour
         // when the key was never saved, so the first run starts muted.
         foreach (AudioSource ua in c)
         {
-            this.aud = (AudioSource) ua;
+            this.aud = ua;
             this.aud.volume = PlayerPrefs.GetFloat("SoundVolume");
         }
     }
@@ -89,7 +89,7 @@ public class Audio : MonoBehaviour
         Component[] c = this.GetComponents(typeof (AudioSource));
         foreach (AudioSource ua in c)
         {
-            this.aud = (AudioSource) ua;
+            this.aud = ua;
             this.aud.volume = PlayerPrefs.GetFloat("SoundVolume");
         }
     }
@@ -366,7 +366,7 @@ public class Audio : MonoBehaviour
             volumeNum += 1;
             foreach (AudioSource ua in c)
             {
-                this.aud = (AudioSource) ua;
+                this.aud = ua;
                 this.aud.volume = volumeNum / 10;
             }
 
@@ -392,7 +392,7 @@ public class Audio : MonoBehaviour
             Debug.Log(volumeNum);
             foreach (AudioSource ua in c)
             {
-                this.aud = (AudioSource) ua;
+                this.aud = ua;
                 this.aud.volume = volumeNum / 10;
             }
 

@@ -23,8 +23,8 @@ public class Block : MonoBehaviour
     {
         // Requires a grid collider under the block's position; if none is found, gridCell is null
         // and the tag assignment throws.
-        this.gridCell = Physics2D.OverlapPoint((Vector2) this.gameObject.transform.position, this.grid);
-        ((Collider2D) this.gridCell).tag = "UsedCell";
+        this.gridCell = Physics2D.OverlapPoint(this.gameObject.transform.position, this.grid);
+        this.gridCell.tag = "UsedCell";
     }
 
     public virtual void Update()

@@ -19,7 +19,7 @@ public class CellGizmo : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        Gizmos.DrawIcon((Vector3) this.transform.position, "cell.png", true);
+        Gizmos.DrawIcon(this.transform.position, "cell.png", true);
     }
 
     public virtual void OnTriggerEnter2D(Collider2D coll)

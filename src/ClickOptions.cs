@@ -47,9 +47,9 @@ public class ClickOptions : MonoBehaviour
 
 	public virtual void Start()
 	{
-		objectIcons = ((AllMenu)UnityEngine.GameObject.Find("AllMenu").GetComponent(typeof(AllMenu))).iconPref;
-		OrderCount = ((AllMenu)UnityEngine.GameObject.Find("AllMenu").GetComponent(typeof(AllMenu))).OrderCountPref;
-		Indicator = ((AllMenu)UnityEngine.GameObject.Find("AllMenu").GetComponent(typeof(AllMenu))).Indicator;
+		objectIcons = UnityEngine.GameObject.Find("AllMenu").GetComponent<AllMenu>().iconPref;
+		OrderCount = UnityEngine.GameObject.Find("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+		Indicator = UnityEngine.GameObject.Find("AllMenu").GetComponent<AllMenu>().Indicator;
 	}
 
 	public virtual void Update()
@@ -134,11 +134,11 @@ public class ClickOptions : MonoBehaviour
 					go = UnityEngine.GameObject.FindGameObjectsWithTag("SoundMenu");
 					// Level nodes react only while no SoundMenu window is open.
 					if (go.Length == 0) {
-						((Behaviour)(Drop)gameObject.GetComponent(typeof(Drop))).enabled = false;
-						((Behaviour)(Drag)gameObject.GetComponent(typeof(Drag))).enabled = false;
-						((Behaviour)(ClickOptions)gameObject.GetComponent(typeof(ClickOptions))).enabled = false;
+						gameObject.GetComponent<Drop>().enabled = false;
+						gameObject.GetComponent<Drag>().enabled = false;
+						gameObject.GetComponent<ClickOptions>().enabled = false;
 						cell.SendMessage("Selected");
-						node = (Node)cell.GetComponent(typeof(Node));
+						node = cell.GetComponent<Node>();
 						if (node != null) {
 							UnityEngine.GameObject.Find("Audio").SendMessage("NodeSelectPlay");
 						}
@@ -199,13 +199,13 @@ public class ClickOptions : MonoBehaviour
 						// The HintPoints balance must be positive. With zero, the HintText message
 						// and an error sound appear instead.
 						if (hintPoints > 0) {
-							((Behaviour)(Drop)gameObject.GetComponent(typeof(Drop))).enabled = false;
-							((Behaviour)(Drag)gameObject.GetComponent(typeof(Drag))).enabled = false;
-							((Behaviour)(ClickOptions)gameObject.GetComponent(typeof(ClickOptions))).enabled = false;
+							gameObject.GetComponent<Drop>().enabled = false;
+							gameObject.GetComponent<Drag>().enabled = false;
+							gameObject.GetComponent<ClickOptions>().enabled = false;
 							UnityEngine.GameObject.FindWithTag("Level").SendMessage("HintStart");
 							UnityEngine.GameObject.Find("HintPointsCounter").SendMessage("SetHintPoints");
 						} else {
-							((Behaviour)(HintText)UnityEngine.GameObject.Find("HintText").GetComponent(typeof(HintText))).enabled = true;
+							UnityEngine.GameObject.Find("HintText").GetComponent<HintText>().enabled = true;
 							UnityEngine.GameObject.Find("Audio").SendMessage("ErrorHPPlay");
 						}
 					}
@@ -248,7 +248,7 @@ public class ClickOptions : MonoBehaviour
 						if (cell.name == "stop" && Var.orderError == false) {
 							Var.step = false;
 							Var.moduleError = false;
-							((Transform)Indicator).gameObject.SendMessage("IndicatorReset");
+							Indicator.gameObject.SendMessage("IndicatorReset");
 							UnityEngine.GameObject.Find("SimulateMenu").SendMessage("StepInactive");
 							UnityEngine.GameObject.Find("Main Camera").SendMessage("Stop");
 							UnityEngine.GameObject.Find("Audio").SendMessage("ResetSimPlay");
@@ -291,9 +291,9 @@ public class ClickOptions : MonoBehaviour
 							// Drop, Drag and this component are disabled so no clicks are handled
 							// during the transition. They must be re-enabled elsewhere.
 							levelComplete = true;
-							((Behaviour)(Drop)gameObject.GetComponent(typeof(Drop))).enabled = false;
-							((Behaviour)(Drag)gameObject.GetComponent(typeof(Drag))).enabled = false;
-							((Behaviour)(ClickOptions)gameObject.GetComponent(typeof(ClickOptions))).enabled = false;
+							gameObject.GetComponent<Drop>().enabled = false;
+							gameObject.GetComponent<Drag>().enabled = false;
+							gameObject.GetComponent<ClickOptions>().enabled = false;
 							CompleteLevel();
 						}
 						if (cell.name == "HintPointsAlert") {
@@ -302,11 +302,11 @@ public class ClickOptions : MonoBehaviour
 						}
 					}
 					if (cell.name == "recycle") {
-						((Transform)objectIcons).gameObject.SetActive(true);
+						objectIcons.gameObject.SetActive(true);
 						UnityEngine.GameObject.Find("OrderCount").SendMessage("Recycle");
 					}
 					if (cell.name == "done") {
-						((Transform)objectIcons).gameObject.SetActive(true);
+						objectIcons.gameObject.SetActive(true);
 						UnityEngine.GameObject.Find("OrderCount").SendMessage("Done");
 					}
 					if (cell.name == "switcher") {
@@ -389,11 +389,11 @@ public class ClickOptions : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator LoadLevel()
 	{
-		Node script = (Node)cell.GetComponent(typeof(Node));
+		Node script = cell.GetComponent<Node>();
 		if (script != null) {
-			nc = ((Node)cell.GetComponent(typeof(Node))).NodeCounter;
+			nc = cell.GetComponent<Node>().NodeCounter;
 		} else {
-			nc = ((Node49)cell.GetComponent(typeof(Node49))).NodeCounter;
+			nc = cell.GetComponent<Node49>().NodeCounter;
 		}
 		// Levels 1, 2 and 49 always start from an empty grid. Their saved cells are deleted first,
 		// using keys shaped "level x" + "x" + "y", with x from 1 to 7 and y from 3 to 11, e.g. "50
@@ -428,7 +428,7 @@ public class ClickOptions : MonoBehaviour
 		gameObject.SendMessage("BuildMode");
 		yield return new UnityEngine.WaitForSeconds(2);
 		if (nc == 1) {
-			((Transform)((AllTutorials)UnityEngine.GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials))).MainObjective).gameObject.SetActive(true);
+			UnityEngine.GameObject.Find("AllTutorials").GetComponent<AllTutorials>().MainObjective.gameObject.SetActive(true);
 		}
 	}
 
@@ -465,7 +465,7 @@ public class ClickOptions : MonoBehaviour
 		case 20:
 			UnityEngine.PlayerPrefs.SetInt("HintPoints", hp + 1);
 			UnityEngine.PlayerPrefs.Save();
-			((CameraController)gameObject.GetComponent(typeof(CameraController))).show = true;
+			gameObject.GetComponent<CameraController>().show = true;
 			break;
 		}
 		// These are later milestones with the same one point reward. hp was read before either
@@ -482,7 +482,7 @@ public class ClickOptions : MonoBehaviour
 		case 46:
 			UnityEngine.PlayerPrefs.SetInt("HintPoints", hp + 1);
 			UnityEngine.PlayerPrefs.Save();
-			((CameraController)gameObject.GetComponent(typeof(CameraController))).show = true;
+			gameObject.GetComponent<CameraController>().show = true;
 			break;
 		}
 	}

@@ -28,9 +28,9 @@ public class ClickOptions1 : MonoBehaviour {
 		Debug.Log ("HintPoints "+PlayerPrefs.GetInt("HintPoints"));
 		// All three references come from the single AllMenu object, so it must exist before this
 		// Start runs.
-		objectIcons = ((AllMenu) GameObject.Find ("AllMenu").GetComponent (typeof(AllMenu))).iconPref;
-		OrderCount = ((AllMenu) GameObject.Find ("AllMenu").GetComponent (typeof(AllMenu))).OrderCountPref;
-		Indicator = ((AllMenu) GameObject.Find ("AllMenu").GetComponent(typeof(AllMenu))).Indicator;
+		objectIcons = GameObject.Find ("AllMenu").GetComponent<AllMenu>().iconPref;
+		OrderCount = GameObject.Find ("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+		Indicator = GameObject.Find ("AllMenu").GetComponent<AllMenu>().Indicator;
 	}
 
 	//Check touch on Menu Item
@@ -64,9 +64,9 @@ public class ClickOptions1 : MonoBehaviour {
 					// Level nodes do not respond while the sound or options menu is open.
 					if (go.Length == 0) { //if sound menu is not active
 						//change Rules
-						((Drop) this.gameObject.GetComponent (typeof(Drop))).enabled = false;
-						((Drag) this.gameObject.GetComponent (typeof(Drag))).enabled = false;
-						((ClickOptions) this.gameObject.GetComponent (typeof(ClickOptions))).enabled = false;
+						this.gameObject.GetComponent<Drop>().enabled = false;
+						this.gameObject.GetComponent<Drag>().enabled = false;
+						this.gameObject.GetComponent<ClickOptions>().enabled = false;
 						// Drop, Drag and ClickOptions are switched off first so the level loads
 						// with no editing input active.
 						cellUp.SendMessage ("Selected");
@@ -119,13 +119,13 @@ public class ClickOptions1 : MonoBehaviour {
 							// is shown.
 							if(hintPoints > 0){ //if there enough points
 								//change Rules
-								((Drop) this.gameObject.GetComponent (typeof(Drop))).enabled = false;
-								((Drag) this.gameObject.GetComponent (typeof(Drag))).enabled = false;
-								((ClickOptions) this.gameObject.GetComponent (typeof(ClickOptions))).enabled = false;
+								this.gameObject.GetComponent<Drop>().enabled = false;
+								this.gameObject.GetComponent<Drag>().enabled = false;
+								this.gameObject.GetComponent<ClickOptions>().enabled = false;
 								GameObject.FindWithTag("Level").SendMessage("HintStart"); //show Hint
 								GameObject.Find("HintPointsCounter").SendMessage("SetHintPoints"); //refresh HintPoints
 							}else{ //if there not enough points
-								((HintText) GameObject.Find("HintText").GetComponent (typeof(HintText))).enabled = true; //text about points
+								GameObject.Find("HintText").GetComponent<HintText>().enabled = true; //text about points
 							}
 						}
 						//simulate
@@ -192,9 +192,9 @@ public class ClickOptions1 : MonoBehaviour {
 							if(cellUp.name == "CompleteAlert" && cell.name == "CompleteAlert" && !Var.collision && !Var.orderError && !levelComplete){
 								levelComplete = true;
 								//change Rules
-								((Drop) this.gameObject.GetComponent (typeof(Drop))).enabled = false;
-								((Drag) this.gameObject.GetComponent (typeof(Drag))).enabled = false;
-								((ClickOptions) this.gameObject.GetComponent (typeof(ClickOptions))).enabled = false;
+								this.gameObject.GetComponent<Drop>().enabled = false;
+								this.gameObject.GetComponent<Drag>().enabled = false;
+								this.gameObject.GetComponent<ClickOptions>().enabled = false;
 								CompleteLevel(); //complete
 							}
 							//hint points alert
@@ -249,7 +249,7 @@ public class ClickOptions1 : MonoBehaviour {
 	public IEnumerator LoadLevel (){
 		// The level number comes from the tapped node. It also names the Resources prefab and
 		// prefixes every save key.
-		nc = ((Node) cell.GetComponent (typeof(Node))).NodeCounter;//get num of level
+		nc = cell.GetComponent<Node>().NodeCounter;//get num of level
 		// Levels 1 and 2 always start fresh: 7 x 9 = 63 cell keys ("1 1x3" through "1 7x11") are
 		// deleted.
 		if (nc == 1 || nc == 2) { //if Tutorial level 1 or 2
@@ -273,7 +273,7 @@ public class ClickOptions1 : MonoBehaviour {
 		// Level 1 shows its objective two seconds after loading.
 		yield return new WaitForSeconds(2);
 		if (nc == 1){
-			((AllTutorials) GameObject.Find ("AllTutorials").GetComponent (typeof(AllTutorials))).MainObjective.gameObject.SetActive(true);
+			GameObject.Find ("AllTutorials").GetComponent<AllTutorials>().MainObjective.gameObject.SetActive(true);
 		}
 	}
 	//complete lvl
@@ -294,7 +294,7 @@ public class ClickOptions1 : MonoBehaviour {
 		if (levelsDone == 1) {
 			PlayerPrefs.SetInt ("HintPoints", 3); //3 points for the next lvl
 			PlayerPrefs.Save ();
-			((CameraController) this.gameObject.GetComponent (typeof(CameraController))).show = true; //show doors
+			this.gameObject.GetComponent<CameraController>().show = true; //show doors
 		}
 	}
 }

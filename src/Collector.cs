@@ -54,7 +54,7 @@ public class Collector : MonoBehaviour
         {
             Instantiate(collectFxPref, this.gameObject.transform.position, Quaternion.identity);//fx
             Destroy(cell.gameObject); //destroy node
-            ((AllMenu)GameObject.Find("AllMenu").GetComponent(typeof(AllMenu))).Indicator.SendMessage("IndicatorSet");
+            GameObject.Find("AllMenu").GetComponent<AllMenu>().Indicator.SendMessage("IndicatorSet");
             GameObject.Find("Audio").SendMessage("NodeCollectPlay");
         }
         else

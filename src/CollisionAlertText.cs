@@ -18,10 +18,10 @@ public class CollisionAlertText : MonoBehaviour
 
         Write(); //set Text Array
 
-        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = newText; //set new text
+        this.gameObject.GetComponent<TextMesh>().text = newText; //set new text
         //Sorting Layer	
-        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingLayerID = 1;
-        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingOrder = 2;
+        this.gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+        this.gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 2;
     }
 
     public void Update()
@@ -37,7 +37,7 @@ public class CollisionAlertText : MonoBehaviour
             {
                 timer = 0;
                 newText = newText + strArr[counter];
-                ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = newText;
+                this.gameObject.GetComponent<TextMesh>().text = newText;
                 counter++;
             }
         }
@@ -61,7 +61,7 @@ public class CollisionAlertText : MonoBehaviour
         // Clearing the text and counter (write stays true) makes the message retype from the start
         // each time the object is re-enabled.
         newText = string.Empty;
-        ((TextMesh)this.gameObject.GetComponent(typeof(TextMesh))).text = string.Empty;
+        this.gameObject.GetComponent<TextMesh>().text = string.Empty;
         counter = 0;
     }
 }

@@ -93,8 +93,8 @@ public class Drop : MonoBehaviour {
 		RPCounter = GameObject.Find("RPCounter").transform;
 		SwitcherCounter = GameObject.Find("switcherCounter").transform;
 		SwapperCounter =  GameObject.Find("swapperCounter").transform;
-		orderCounter = (GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)) as AllMenu).OrderCountPref;
-		iconPref = (GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)) as AllMenu).iconPref;
+		orderCounter = GameObject.Find("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+		iconPref = GameObject.Find("AllMenu").GetComponent<AllMenu>().iconPref;
 		parent = iconPref.transform;
 
 
@@ -153,7 +153,7 @@ public class Drop : MonoBehaviour {
 				// copy, made at the same spot, is what stays in the palette.
 				if(cell!=null&&cell.name=="pusher_icon")
 				{
-				go =  Instantiate(pusher_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(pusher_icon, cell.transform.position, Quaternion.identity);
 				go.name = "pusher_icon";
 				
 				go.transform.parent = parent;
@@ -163,7 +163,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="rotator_icon")
 				{	
-				go =  Instantiate(rotator_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(rotator_icon, cell.transform.position, Quaternion.identity);
 				go.name = "rotator_icon";
 			
 				go.transform.parent = parent;
@@ -174,7 +174,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="mover_icon")
 				{
-				go =  Instantiate(mover_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(mover_icon, cell.transform.position, Quaternion.identity);
 				go.name = "mover_icon";
 				
 				go.transform.parent = parent;
@@ -185,7 +185,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="rp_icon")
 				{	
-				go =  Instantiate(rp_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(rp_icon, cell.transform.position, Quaternion.identity);
 				go.name = "rp_icon";
 				
 				go.transform.parent = parent;
@@ -196,7 +196,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="switcher_icon")
 				{	
-				go =  Instantiate(switcher_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(switcher_icon, cell.transform.position, Quaternion.identity);
 				go.name = "switcher_icon";
 				
 				go.transform.parent = parent;
@@ -207,7 +207,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="spiner_icon")
 				{	
-				go =  Instantiate(spiner_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(spiner_icon, cell.transform.position, Quaternion.identity);
 				go.name = "spiner_icon";
 				
 				go.transform.parent = parent;
@@ -218,7 +218,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="swapper_icon")
 				{	
-				go =  Instantiate(swapper_icon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(swapper_icon, cell.transform.position, Quaternion.identity);
 				go.name = "swapper_icon";
 				
 				go.transform.parent = parent;
@@ -227,7 +227,7 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="pointOneIcon")
 				{	
-				go =  Instantiate(pointOneIcon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(pointOneIcon, cell.transform.position, Quaternion.identity);
 				go.name = "pointOneIcon";
 				
 				// Both point icons are parented under parentSwapperOne.
@@ -238,7 +238,7 @@ public class Drop : MonoBehaviour {
 				// click code can hand it to the Swapper.
 				rot = (int)cell.transform.rotation.eulerAngles.z;
 
-				sprite = (cell.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite.name;
+				sprite = cell.GetComponent<SpriteRenderer>().sprite.name;
 
 				
 				go.SendMessage("SetRot", rot);
@@ -250,14 +250,14 @@ public class Drop : MonoBehaviour {
 
 				if(cell!=null&&cell.name=="pointTwoIcon")
 				{	
-				go =  Instantiate(pointTwoIcon, cell.transform.position, Quaternion.identity) as Transform;
+				go =  Instantiate(pointTwoIcon, cell.transform.position, Quaternion.identity);
 				go.name = "pointTwoIcon";
 				
 				go.transform.parent = parentSwapperOne.transform;
 
 				rot = (int)cell.transform.rotation.eulerAngles.z;
 
-				sprite = (cell.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite.name;
+				sprite = cell.GetComponent<SpriteRenderer>().sprite.name;
 
 				
 				go.SendMessage("SetRot", rot);
@@ -334,7 +334,7 @@ public class Drop : MonoBehaviour {
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
 					// The placed part gets a fixed name. SetModulsCount counts parts by these
 					// exact names, so the two must stay in step.
-					go = Instantiate(pusher_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(pusher_pref, tempPos, Quaternion.identity);
 						go.name = "PushPull";
 					// The stock is recounted a frame later. See SetModulsCount.
 					StartCoroutine(SetModulsCount());
@@ -345,7 +345,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(rotator_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(rotator_pref, tempPos, Quaternion.identity);
 						go.name = "Rotator";
 					StartCoroutine(SetModulsCount());
 				}
@@ -354,7 +354,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(mover_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(mover_pref, tempPos, Quaternion.identity);
 						go.name = "Mover";
 					StartCoroutine(SetModulsCount());
 				}
@@ -363,7 +363,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(RP_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(RP_pref, tempPos, Quaternion.identity);
 						go.name = "RP";
 					StartCoroutine(SetModulsCount());
 				}
@@ -372,7 +372,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(switcher_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(switcher_pref, tempPos, Quaternion.identity);
 						go.name = "Switcher";
 					StartCoroutine(SetModulsCount());
 				}
@@ -381,7 +381,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(spiner_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(spiner_pref, tempPos, Quaternion.identity);
 						go.name = "Spiner";
 					StartCoroutine(SetModulsCount());
 				}
@@ -390,7 +390,7 @@ public class Drop : MonoBehaviour {
 				{
 					cell.name = "dummy";
 					Instantiate(drop_Pref, tempPos, Quaternion.identity);
-					go = Instantiate(swapper_pref, tempPos, Quaternion.identity) as Transform;
+					go = Instantiate(swapper_pref, tempPos, Quaternion.identity);
 						go.name = "Swapper";
 					StartCoroutine(SetModulsCount());
 				}
@@ -442,7 +442,7 @@ public class Drop : MonoBehaviour {
 
 					// The point is applied to the object that OrderCount currently holds. That
 					// object is expected to carry a Swapper.
-					CurrentObj = (orderCounter.GetComponent(typeof(OrderCount)) as OrderCount).currentObj;
+					CurrentObj = orderCounter.GetComponent<OrderCount>().currentObj;
 
 					checkCell = Physics2D.OverlapPoint(tempPos,block);
 					checkUnit = Physics2D.OverlapPoint(tempPos,unit);
@@ -453,9 +453,9 @@ public class Drop : MonoBehaviour {
 					// removed.
 					if(cell!=null&&cell.name=="pointOneIcon"&&checkCell==null&&checkUnit==null)
 					{
-						((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointOneRot) = rot;
+						CurrentObj.GetComponent<Swapper>().pointOneRot = rot;
 
-						((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointOneSprite) = sprite;
+						CurrentObj.GetComponent<Swapper>().pointOneSprite = sprite;
 					
 					CurrentObj.SendMessage("SetPointOne", tempPos);
 		
@@ -465,8 +465,8 @@ public class Drop : MonoBehaviour {
 
 					if(cell!=null&&cell.name=="pointTwoIcon"&&checkCell==null&&checkUnit==null)
 					{
-						((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointTwoRot) = rot;
-						((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointTwoSprite) = sprite;
+						CurrentObj.GetComponent<Swapper>().pointTwoRot = rot;
+						CurrentObj.GetComponent<Swapper>().pointTwoSprite = sprite;
 					
 					CurrentObj.SendMessage("SetPointTwo", tempPos);
 		
@@ -520,7 +520,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="pusher_icon" && cell2 != null && cell2.name == "pusher_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).PushPullTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().PushPullTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -528,7 +528,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="rotator_icon" && cell2 != null && cell2.name == "rotator_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).RotatorTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().RotatorTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -536,7 +536,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="mover_icon" && cell2 != null && cell2.name == "mover_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).MoverTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().MoverTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -544,7 +544,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="spiner_icon" && cell2 != null && cell2.name == "spiner_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).SpinerTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().SpinerTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -552,7 +552,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="rp_icon" && cell2 != null && cell2.name == "rp_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).RPTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().RPTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -560,7 +560,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="switcher_icon" && cell2 != null && cell2.name == "switcher_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).SwitcherTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().SwitcherTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -568,7 +568,7 @@ public class Drop : MonoBehaviour {
 
 				if (cell!=null&& cell.name=="swapper_icon" && cell2 != null && cell2.name == "swapper_icon") 
 			    {
-				 ((GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)) as AllTutorials).SwapperTutor).gameObject.SetActive(true);
+				 GameObject.Find("AllTutorials").GetComponent<AllTutorials>().SwapperTutor.gameObject.SetActive(true);
 
 				 GameObject.Find("Audio").SendMessage("TutorPlay");;
 
@@ -585,22 +585,22 @@ public class Drop : MonoBehaviour {
 
 				// The rotation and sprite are read from the clicked icon and stored on the current
 				// Swapper before it is told to turn the point.
-				CurrentObj = (orderCounter.GetComponent(typeof(OrderCount)) as OrderCount).currentObj;
+				CurrentObj = orderCounter.GetComponent<OrderCount>().currentObj;
 
 
 				rot = (int)cell.transform.rotation.eulerAngles.z;
 
-				sprite = (cell.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite.name;
+				sprite = cell.GetComponent<SpriteRenderer>().sprite.name;
 
 
 				// This local pos hides the field of the same name for this block only. It holds
 				// the current PointOne position of the Swapper.
-				Vector2 pos = new Vector2((((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).PointOne)).transform.position.x,
-				                          (((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).PointOne)).transform.position.y);
+				Vector2 pos = new Vector2(CurrentObj.GetComponent<Swapper>().PointOne.transform.position.x,
+				                          CurrentObj.GetComponent<Swapper>().PointOne.transform.position.y);
 				
-				 ((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointOneRot) = rot;
+				 CurrentObj.GetComponent<Swapper>().pointOneRot = rot;
 
-				((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointOneSprite) = sprite;
+				CurrentObj.GetComponent<Swapper>().pointOneSprite = sprite;
 
 				CurrentObj.SendMessage("SetRotPointOne", pos);
 			
@@ -615,20 +615,20 @@ public class Drop : MonoBehaviour {
 
 				
 
-				CurrentObj = (orderCounter.GetComponent(typeof(OrderCount)) as OrderCount).currentObj;
+				CurrentObj = orderCounter.GetComponent<OrderCount>().currentObj;
 
 				rot = (int)cell.transform.rotation.eulerAngles.z;
 
-				sprite = (cell.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite.name;
+				sprite = cell.GetComponent<SpriteRenderer>().sprite.name;
 
 
 				// This is the same as for point one, but uses PointTwo.
-				Vector2 pos = new Vector2((((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).PointTwo)).transform.position.x,
-				                          (((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).PointTwo)).transform.position.y);
+				Vector2 pos = new Vector2(CurrentObj.GetComponent<Swapper>().PointTwo.transform.position.x,
+				                          CurrentObj.GetComponent<Swapper>().PointTwo.transform.position.y);
 				
-				 ((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointTwoRot) = rot;
+				 CurrentObj.GetComponent<Swapper>().pointTwoRot = rot;
 
-				((CurrentObj.GetComponent(typeof(Swapper)) as Swapper).pointTwoSprite) = sprite;
+				CurrentObj.GetComponent<Swapper>().pointTwoSprite = sprite;
 
 				CurrentObj.SendMessage("SetRotPointTwo", pos);
 				GameObject.Find("Audio").SendMessage("RotatePlay");
@@ -667,13 +667,13 @@ public class Drop : MonoBehaviour {
 
 					GameObject modulsObj = GameObject.Find("Moduls");
 
-					PushPullCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).PushPullCount;
-					RotatorCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).RotatorCount;
-					MoverCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).MoverCount;
-					SpinerCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).SpinerCount;
-					RPCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).RPCount;
-					SwitcherCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).SwitcherCount;
-					SwapperCount = (modulsObj.GetComponent(typeof(Moduls)) as Moduls).SwapperCount;
+					PushPullCount = modulsObj.GetComponent<Moduls>().PushPullCount;
+					RotatorCount = modulsObj.GetComponent<Moduls>().RotatorCount;
+					MoverCount = modulsObj.GetComponent<Moduls>().MoverCount;
+					SpinerCount = modulsObj.GetComponent<Moduls>().SpinerCount;
+					RPCount = modulsObj.GetComponent<Moduls>().RPCount;
+					SwitcherCount = modulsObj.GetComponent<Moduls>().SwitcherCount;
+					SwapperCount = modulsObj.GetComponent<Moduls>().SwapperCount;
 
 					GameObject [] ActObj = GameObject.FindGameObjectsWithTag("Obj");
 
@@ -703,13 +703,13 @@ public class Drop : MonoBehaviour {
 							SwapperCount--;
 					}
 
-				(PushPullCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+PushPullCount;
-				(RotatorCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+RotatorCount;
-				(MoverCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+MoverCount;
-				(SpinerCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+SpinerCount;
-				(RPCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+RPCount;
-				(SwitcherCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+SwitcherCount;
-				(SwapperCounter.GetComponent(typeof(TextMesh)) as TextMesh).text = ""+SwapperCount;
+				PushPullCounter.GetComponent<TextMesh>().text = ""+PushPullCount;
+				RotatorCounter.GetComponent<TextMesh>().text = ""+RotatorCount;
+				MoverCounter.GetComponent<TextMesh>().text = ""+MoverCount;
+				SpinerCounter.GetComponent<TextMesh>().text = ""+SpinerCount;
+				RPCounter.GetComponent<TextMesh>().text = ""+RPCount;
+				SwitcherCounter.GetComponent<TextMesh>().text = ""+SwitcherCount;
+				SwapperCounter.GetComponent<TextMesh>().text = ""+SwapperCount;
 
 
 
@@ -724,7 +724,7 @@ public class Drop : MonoBehaviour {
 					if(PushPullCount>0 && GameObject.Find("pusher_icon")==null)
 					{
 						pos = GameObject.Find("marker_pusher").transform.position;
-						go =  Instantiate(pusher_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(pusher_icon, pos, Quaternion.identity);
 						go.name = "pusher_icon";
 						
 						go.transform.parent = parent;
@@ -742,7 +742,7 @@ public class Drop : MonoBehaviour {
 					if(RotatorCount>0 && GameObject.Find("rotator_icon")==null)
 					{
 						pos = GameObject.Find("marker_rotator").transform.position;
-						go =  Instantiate(rotator_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(rotator_icon, pos, Quaternion.identity);
 						go.name = "rotator_icon";
 						
 						go.transform.parent = parent;
@@ -760,7 +760,7 @@ public class Drop : MonoBehaviour {
 					if(MoverCount>0 && GameObject.Find("mover_icon")==null)
 					{
 						pos = GameObject.Find("marker_mover").transform.position;
-						go =  Instantiate(mover_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(mover_icon, pos, Quaternion.identity);
 						go.name = "mover_icon";
 						
 						go.transform.parent = parent;
@@ -780,7 +780,7 @@ public class Drop : MonoBehaviour {
 					if(SpinerCount>0 && GameObject.Find("spiner_icon")==null)
 					{
 						pos = GameObject.Find("marker_spiner").transform.position;
-						go =  Instantiate(spiner_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(spiner_icon, pos, Quaternion.identity);
 						go.name = "spiner_icon";
 						
 						go.transform.parent = parent;
@@ -800,7 +800,7 @@ public class Drop : MonoBehaviour {
 					if(RPCount>0 && GameObject.Find("rp_icon")==null)
 					{
 						pos = GameObject.Find("marker_RP").transform.position;
-						go =  Instantiate(rp_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(rp_icon, pos, Quaternion.identity);
 						go.name = "rp_icon";
 						
 						go.transform.parent = parent;
@@ -819,7 +819,7 @@ public class Drop : MonoBehaviour {
 					if(SwitcherCount>0 && GameObject.Find("switcher_icon")==null)
 					{
 						pos = GameObject.Find("marker_switcher").transform.position;
-						go =  Instantiate(switcher_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(switcher_icon, pos, Quaternion.identity);
 						go.name = "switcher_icon";
 						
 						go.transform.parent = parent;
@@ -837,7 +837,7 @@ public class Drop : MonoBehaviour {
 					if(SwapperCount>0 && GameObject.Find("swapper_icon")==null)
 					{
 						pos = GameObject.Find("marker_swapper").transform.position;
-						go =  Instantiate(swapper_icon, pos, Quaternion.identity) as Transform;
+						go =  Instantiate(swapper_icon, pos, Quaternion.identity);
 						go.name = "swapper_icon";
 						
 						go.transform.parent = parent;

@@ -43,7 +43,7 @@ public class Generator : MonoBehaviour {
 		cell = Physics2D.OverlapPoint (gameObject.transform.position, obj);
 		if (cell == null) {
 			Instantiate(generateFxPref, gameObject.transform.position, Quaternion.identity);
-			go = (Transform) Instantiate(UnitPref, gameObject.transform.position, Quaternion.identity);
+			go = Instantiate(UnitPref, gameObject.transform.position, Quaternion.identity);
 			go.name = "Unit_W";
 			GameObject.Find("Audio").SendMessage("NodeGeneratePlay");
 
@@ -60,13 +60,13 @@ public class Generator : MonoBehaviour {
 		cell = Physics2D.OverlapPoint (gameObject.transform.position, obj);
 		if (cell == null) {
 			Instantiate(generateFxPref, gameObject.transform.position, Quaternion.identity);
-			go = (Transform) Instantiate(UnitPref, gameObject.transform.position, Quaternion.identity);
+			go = Instantiate(UnitPref, gameObject.transform.position, Quaternion.identity);
 			go.name = "Unit_W";
 		}
 	}
 	
 	public virtual void  GenerateDummy (){
-		go = (Transform) Instantiate(DummyUnitPref, gameObject.transform.position, Quaternion.identity);
+		go = Instantiate(DummyUnitPref, gameObject.transform.position, Quaternion.identity);
 		go.name = "DummyUnit_W";
 	}
 	

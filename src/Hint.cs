@@ -40,9 +40,9 @@ public class Hint : MonoBehaviour {
 				c=0;
 				// The hint is given only after the animation ends, so its effect appears last.
 				GetHint();
-				(GameObject.Find("Main Camera").GetComponent(typeof(Drop)) as Drop).enabled = true;
-				(GameObject.Find("Main Camera").GetComponent(typeof(Drag)) as Drag).enabled = true;
-				(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)) as ClickOptions).enabled = true;
+				GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
+				GameObject.Find("Main Camera").GetComponent<Drag>().enabled = true;
+				GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = true;
 				GameObject.Find("Audio").SendMessage("HintPlay");
 			}
 		}
@@ -63,9 +63,9 @@ public class Hint : MonoBehaviour {
 			timer = 0f;
 			c=0;
 		}else{
-			(GameObject.Find("Main Camera").GetComponent(typeof(Drop)) as Drop).enabled = true;
-			(GameObject.Find("Main Camera").GetComponent(typeof(Drag)) as Drag).enabled = true;
-			(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)) as ClickOptions).enabled = true;
+			GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
+			GameObject.Find("Main Camera").GetComponent<Drag>().enabled = true;
+			GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = true;
 		}
 	}
 	
@@ -81,8 +81,8 @@ public class Hint : MonoBehaviour {
 				findHints.tag = "HintActive";
 				var arr = findHints.GetComponentsInChildren(typeof(Transform));	
 				foreach(Transform mod in arr) {
-					if(mod.GetComponent("Renderer")){(mod.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).enabled = true;}
-					if(mod.GetComponent("LineRenderer")){(mod.GetComponent(typeof(LineRenderer)) as LineRenderer).enabled = true;}
+					if(mod.GetComponent("Renderer")){mod.GetComponent<SpriteRenderer>().enabled = true;}
+					if(mod.GetComponent("LineRenderer")){mod.GetComponent<LineRenderer>().enabled = true;}
 				}
 			}
 		}

@@ -14,9 +14,9 @@ public class HintPointsAlertText : MonoBehaviour {
 		// This text is overwritten at once by Write.
 		text = "Hint points available!";
 		Write();
-		(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;	
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingLayerID = 1;
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingOrder = 2;
+		GetComponent<TextMesh>().text = newText;	
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 2;
 	}
 	public virtual void  Update (){
 		if(write){
@@ -25,7 +25,7 @@ public class HintPointsAlertText : MonoBehaviour {
 			if(timer > 0.01f && counter != (strArr.Length)){
 				timer = 0f;
 				newText = newText + strArr[counter];
-				(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+				GetComponent<TextMesh>().text = newText;
 				counter++;
 			}
 		}
@@ -42,7 +42,7 @@ public class HintPointsAlertText : MonoBehaviour {
 	public virtual void  OnDisable (){		
 		// Clearing on disable lets the message type again from the start when re-enabled.
 		newText = string.Empty;
-		(GetComponent(typeof(TextMesh)) as TextMesh).text =  string.Empty;
+		GetComponent<TextMesh>().text =  string.Empty;
 		counter = 0;
 	}
 }

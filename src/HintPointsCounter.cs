@@ -7,7 +7,7 @@ public class HintPointsCounter : MonoBehaviour {
 	
 	public virtual void  Start (){
 		hintPoints = PlayerPrefs.GetInt("HintPoints");
-		(GetComponent(typeof(TextMesh)) as TextMesh).text  = "Hint Points: " + hintPoints;
+		GetComponent<TextMesh>().text  = "Hint Points: " + hintPoints;
 	}
 	
 	/// <summary>
@@ -15,6 +15,6 @@ public class HintPointsCounter : MonoBehaviour {
 	/// </summary>
 	public virtual void  SetHintPoints (){
 		hintPoints = PlayerPrefs.GetInt("HintPoints");
-		(GetComponent(typeof(TextMesh)) as TextMesh).text  = "Hint Points: " + hintPoints;
+		GetComponent<TextMesh>().text  = "Hint Points: " + hintPoints;
 	}
 }

@@ -12,7 +12,7 @@ public class HintText : MonoBehaviour {
 	
 	public virtual void  Start (){
 		text = "No hint ponints available!";
-		(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+		GetComponent<TextMesh>().text = newText;
 		Write();
 	}
 	
@@ -22,7 +22,7 @@ public class HintText : MonoBehaviour {
 			if(timer > 0.02f && counter != (strArr.Length)){
 				timer = 0f;
 				newText = newText + strArr[counter];
-				(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+				GetComponent<TextMesh>().text = newText;
 				counter++;
 			}
 		};
@@ -36,7 +36,7 @@ public class HintText : MonoBehaviour {
 			
 	public virtual void  OnDisable (){		
 		newText = string.Empty;
-		(GetComponent(typeof(TextMesh)) as TextMesh).text =  string.Empty;
+		GetComponent<TextMesh>().text =  string.Empty;
 		counter = 0;
 	}	
 	
@@ -44,6 +44,6 @@ public class HintText : MonoBehaviour {
 	/// Disabling here triggers OnDisable, which clears the text for the next showing.
 	/// </summary>
 	public virtual void  OnBecameInvisible (){
-		(gameObject.GetComponent(typeof(HintText)) as HintText).enabled = false;
+		gameObject.GetComponent<HintText>().enabled = false;
 	}
 }

@@ -14,9 +14,9 @@ public class HintTutorText : MonoBehaviour {
 		// The trailing spaces add a pause of a few letter steps before the tap prompt.
 		text = "Use Hint Points to determine possible position of modules.         \n\nTap to continue.";
 		Write();
-		(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingLayerID = 1;
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingOrder = 1;
+		GetComponent<TextMesh>().text = newText;
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 1;
 	}
 	public virtual void  Update (){
 		if(write){
@@ -24,7 +24,7 @@ public class HintTutorText : MonoBehaviour {
 			if(timer > 0.005f && counter != (strArr.Length)){
 				timer = 0f;
 				newText = newText + strArr[counter];
-				(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+				GetComponent<TextMesh>().text = newText;
 				counter++;
 			}
 			if(counter == (strArr.Length)){

@@ -36,10 +36,10 @@ public class Indicator : MonoBehaviour
         // changes nothing; the alert and sound fire only on the step that reaches 4.
         if (indicatorCounter < 5) indicatorCounter++;
         // Only the even images are used: steps 1 to 4 show indicator_2, 4, 6 and 8.
-        if (indicatorCounter == 1) ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_2;
-        if (indicatorCounter == 2) ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_4;
-        if (indicatorCounter == 3) ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_6;
-        if (indicatorCounter == 4) ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_8;
+        if (indicatorCounter == 1) gameObject.GetComponent<SpriteRenderer>().sprite = indicator_2;
+        if (indicatorCounter == 2) gameObject.GetComponent<SpriteRenderer>().sprite = indicator_4;
+        if (indicatorCounter == 3) gameObject.GetComponent<SpriteRenderer>().sprite = indicator_6;
+        if (indicatorCounter == 4) gameObject.GetComponent<SpriteRenderer>().sprite = indicator_8;
 
         if (indicatorCounter == 4) {
             completeAlert.gameObject.SetActive(true);
@@ -54,7 +54,7 @@ public class Indicator : MonoBehaviour
         completeAlert.gameObject.SetActive(false);
 
         indicatorCounter = 0;
-        ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_0;
+        gameObject.GetComponent<SpriteRenderer>().sprite = indicator_0;
     }
     
     /// <summary>
@@ -64,7 +64,7 @@ public class Indicator : MonoBehaviour
     {
         completeAlert.gameObject.SetActive(false);
         indicatorCounter = 0;
-        ((SpriteRenderer) gameObject.GetComponent(typeof(SpriteRenderer))).sprite = indicator_0;
+        gameObject.GetComponent<SpriteRenderer>().sprite = indicator_0;
     }
 
     public void Main() { }

@@ -36,9 +36,9 @@ public class InfoText : MonoBehaviour {
 		if(infoCount == 9){text = info8;}
 		if(infoCount == 10){text = info9;}
 		if(infoCount == 11){text = info10;}
-		(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingLayerID = 1;
-		((GetComponent(typeof(TextMesh)) as TextMesh).GetComponent<Renderer>() ).sortingOrder = 2;
+		GetComponent<TextMesh>().text = newText;
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+		GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 2;
 		// Write runs after the mesh is cleared, so typing starts from empty.
 		Write();
 	}
@@ -48,7 +48,7 @@ public class InfoText : MonoBehaviour {
 			if(timer > 0.01f && counter != (strArr.Length)){
 				timer = 0f;
 				newText = newText + strArr[counter];
-				(GetComponent(typeof(TextMesh)) as TextMesh).text = newText;
+				GetComponent<TextMesh>().text = newText;
 				counter++;
 			}
 		}
@@ -62,7 +62,7 @@ public class InfoText : MonoBehaviour {
 			
 	public virtual void  OnDisable (){		
 		newText = string.Empty;
-		(GetComponent(typeof(TextMesh)) as TextMesh).text =  string.Empty;
+		GetComponent<TextMesh>().text =  string.Empty;
 		counter = 0;
 	}
 }

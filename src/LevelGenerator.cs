@@ -21,21 +21,21 @@ public class LevelGenerator : MonoBehaviour {
 			 // Each block marker gets a block with a chance of 2 in 3 (rnd 0 or 1 out of 0..2).
 			 rnd = Random.Range(0, 3);
 			 if(rnd == 1 || rnd == 0){
-				var NewHint = (Transform) Instantiate(Block, Bgizmo.transform.position, Quaternion.identity);
-				NewHint.name = "Block";
+				var NewBlock = Instantiate(Block, Bgizmo.transform.position, Quaternion.identity);
+				NewBlock.name = "Block";
 			 }
 		};
 		// Needs at least one collector marker; an empty array makes rnd 0 and the index throws.
 		rnd = Random.Range(0, CollectorGizmos.Length);
 		GameObject c = CollectorGizmos[rnd];
-		var NewCollector = (Transform) Instantiate(Collector, c.transform.position, Quaternion.identity);
+		var NewCollector = Instantiate(Collector, c.transform.position, Quaternion.identity);
 		NewCollector.name = "Collector_W";
 		
 		
 		// The same rule applies to generator markers.
 		rnd = Random.Range(0, GeneratorGizmos.Length);
 		GameObject Gen = GeneratorGizmos[rnd];
-		var NewGen = (Transform) Instantiate(Generator, Gen.transform.position, Quaternion.identity);
+		var NewGen = Instantiate(Generator, Gen.transform.position, Quaternion.identity);
 		NewGen.name = "Generator";
 	}
 }

@@ -9,7 +9,7 @@ public class LineRenderDummy : MonoBehaviour {
 	public Transform PointerFinish  ;
 	
 	public virtual void  Start (){
-		lineRenderer = (GetComponent(typeof(LineRenderer)) as LineRenderer)   ;
+		lineRenderer = GetComponent<LineRenderer>();
 		lineRenderer.enabled = true ;
 		lineRenderer.sortingOrder = 2;
 		lineRenderer.sortingLayerID = 1;

@@ -707,37 +707,37 @@ public class Logic : MonoBehaviour
 						
 						if (strArr[0] == ("PushPull"))
 						{
-							go = (Transform)GameObject.Instantiate(PushPullPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(PushPullPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "PushPull";
 						}
 						
 						if (strArr[0] == ("Rotator"))
 						{
-							go = (Transform)GameObject.Instantiate(RotatorPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(RotatorPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "Rotator";
 						}
 						
 						if (strArr[0] == ("Mover"))
 						{
-							go = (Transform)GameObject.Instantiate(MoverPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(MoverPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "Mover";
 						}
 						
 						if (strArr[0] == ("Spiner"))
 						{
-							go = (Transform)GameObject.Instantiate(SpinerPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(SpinerPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "Spiner";
 						}
 						
 						if (strArr[0] == ("RP"))
 						{
-							go = (Transform)GameObject.Instantiate(RPPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(RPPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "RP";
 						}
 						
 						if (strArr[0] == ("Switcher"))
 						{
-							go = (Transform)GameObject.Instantiate(SwitcherPref, new Vector2(i, j), Quaternion.identity);
+							go = GameObject.Instantiate(SwitcherPref, new Vector2(i, j), Quaternion.identity);
 							(go.name) = "Switcher";
 						}
 													
@@ -771,7 +771,7 @@ public class Logic : MonoBehaviour
 						int pTX = int.Parse(strArr[7]);
 						int pTY = int.Parse(strArr[8]);
 						
-						go = (Transform)Instantiate(SwapperPref, new Vector2(i, j), Quaternion.identity);
+						go = Instantiate(SwapperPref, new Vector2(i, j), Quaternion.identity);
 						(go.name) = "Swapper";
 						
 						int swOrder = int.Parse(strArr[1]);

@@ -13,7 +13,7 @@ public class MainLogic : MonoBehaviour
 	
 	// Use this for initialization
 	public virtual void Start () {
-(Instantiate(moduls, (gameObject.transform.position), Quaternion.identity) as Transform).name = ("Moduls");
+Instantiate(moduls, gameObject.transform.position, Quaternion.identity).name = "Moduls";
         }
 	
 	// Update is called once per frame

@@ -31,8 +31,8 @@ public class MainMenu : MonoBehaviour
         nodeEditorMenu.gameObject.SetActive(true);
         soundMenu.gameObject.SetActive(false);
         closeMenu.gameObject.SetActive(false);
-        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorActive;
-        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsInactive;
+        nodeEditorButton.GetComponent<SpriteRenderer>().sprite = nodeEditorActive;
+        optionsButton.GetComponent<SpriteRenderer>().sprite = optionsInactive;
     }
 
     /// <summary>
@@ -44,8 +44,8 @@ public class MainMenu : MonoBehaviour
         nodeEditorMenu.gameObject.SetActive(false);
         soundMenu.gameObject.SetActive(true);
         closeMenu.gameObject.SetActive(false);
-        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorInactive;
-        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsActive;
+        nodeEditorButton.GetComponent<SpriteRenderer>().sprite = nodeEditorInactive;
+        optionsButton.GetComponent<SpriteRenderer>().sprite = optionsActive;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class MainMenu : MonoBehaviour
         nodeEditorMenu.gameObject.SetActive(false);
         soundMenu.gameObject.SetActive(false);
         closeMenu.gameObject.SetActive(true);
-        ((SpriteRenderer)nodeEditorButton.GetComponent(typeof(SpriteRenderer))).sprite = nodeEditorInactive;
-        ((SpriteRenderer)optionsButton.GetComponent(typeof(SpriteRenderer))).sprite = optionsInactive;
+        nodeEditorButton.GetComponent<SpriteRenderer>().sprite = nodeEditorInactive;
+        optionsButton.GetComponent<SpriteRenderer>().sprite = optionsInactive;
     }
         }

@@ -21,9 +21,9 @@ public class ModuleAlertText : MonoBehaviour
         // Write must run before Update reads strArr, otherwise strArr[counter] would fail on a
         // null array.
         Write();
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingLayerID = 1;
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingOrder = 2;
+        gameObject.GetComponent<TextMesh>().text = newText;
+        gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+        gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 2;
     }
 
     // Update is called once per frame
@@ -40,7 +40,7 @@ public class ModuleAlertText : MonoBehaviour
             {
                 timer = 0;
                 newText += strArr[counter];
-                ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
+                gameObject.GetComponent<TextMesh>().text = newText;
                 ++counter;
             }
         }
@@ -63,7 +63,7 @@ public class ModuleAlertText : MonoBehaviour
     public virtual void OnDisable()
     {
         newText = string.Empty;
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = string.Empty;
+        gameObject.GetComponent<TextMesh>().text = string.Empty;
         counter = 0;
     }
         }

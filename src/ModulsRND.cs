@@ -18,14 +18,14 @@ public class ModulsRND : MonoBehaviour
     // Use this for initialization
     public virtual void Start()
     {
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).PushPullCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).PushPullCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).RotatorCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).MoverCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).SpinerCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).RPCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).SwitcherCount = Random.Range(2, 5);
-        ((Moduls)gameObject.GetComponent(typeof(Moduls))).SwapperCount = Random.Range(1, 3);
+        gameObject.GetComponent<Moduls>().PushPullCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().PushPullCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().RotatorCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().MoverCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().SpinerCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().RPCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().SwitcherCount = Random.Range(2, 5);
+        gameObject.GetComponent<Moduls>().SwapperCount = Random.Range(1, 3);
         // The counts are written before this message is sent so that the camera reads the
         // randomised values.
         GameObject.Find("Main Camera").SendMessage("SetModulsCount");

@@ -65,7 +65,7 @@ public class Mover : MonoBehaviour
 
         orderCounter = ((System.Array)Objects).Length;
 
-        ((TextMesh)Order.GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+        Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
 
         orderCounter = ((System.Array)Objects).Length;
         SendMessage("OrderCount", orderCounter);
@@ -79,7 +79,7 @@ public class Mover : MonoBehaviour
         // point.
         gridCell = Physics2D.OverlapPoint(gameObject.transform.position, grid);
         gridCell.tag = "UsedCell";
-        lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
+        lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.enabled = false;
     }
 
@@ -326,7 +326,7 @@ public class Mover : MonoBehaviour
     public virtual void SetOrder(int ord)
     {
         orderCounter = ord;
-        ((TextMesh)Order.GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+        Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
         SendMessage("OrderCount", orderCounter);
     }
 	

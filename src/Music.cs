@@ -16,7 +16,7 @@ public class Music : MonoBehaviour
     {
         foreach (AudioSource a in GetComponents(typeof(AudioSource)))
         {
-            aud = (AudioSource)a;
+            aud = a;
 
             // On a first run the key is missing, GetFloat returns 0, and the music starts muted.
             aud.volume = PlayerPrefs.GetFloat("MusicVolume");
@@ -41,7 +41,7 @@ public class Music : MonoBehaviour
 
             foreach (AudioSource a in GetComponents(typeof(AudioSource)))
             {
-                aud = (AudioSource)a;
+                aud = a;
             
                 aud.volume = volume / 10;
             }
@@ -75,7 +75,7 @@ public class Music : MonoBehaviour
 
             foreach (AudioSource a in GetComponents(typeof(AudioSource)))
             {
-                aud = (AudioSource)a;
+                aud = a;
 
                 aud.volume = volume / 10;
             }

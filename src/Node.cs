@@ -40,7 +40,7 @@ public class Node : MonoBehaviour
             Red.gameObject.SetActive(false);
             Green.gameObject.SetActive(true);
 
-            ((Collider2D)gameObject.GetComponent(typeof(Collider2D))).enabled = false;
+            gameObject.GetComponent<Collider2D>().enabled = false;
         }
     }
 
@@ -50,7 +50,7 @@ public class Node : MonoBehaviour
     /// </summary>
     public virtual void Selected() //Opening
     {
-        ((Collider2D)gameObject.GetComponent(typeof(Collider2D))).enabled = false;
+        gameObject.GetComponent<Collider2D>().enabled = false;
 
         Red.gameObject.SetActive(false);
         ca.gameObject.SetActive(true);

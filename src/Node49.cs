@@ -33,7 +33,7 @@ public class Node49 : MonoBehaviour
         if (LevelCounter > 47)
         {
             Red.gameObject.SetActive(true);
-            ((Collider2D)gameObject.GetComponent(typeof(Collider2D))).enabled = true;
+            gameObject.GetComponent<Collider2D>().enabled = true;
         }
     }
         }

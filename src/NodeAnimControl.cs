@@ -16,7 +16,7 @@ public class NodeAnimControl : MonoBehaviour
     // Use this for initialization
     public virtual void Start()
     {
-        animator = (Animator)gameObject.GetComponent(typeof(Animator));
+        animator = gameObject.GetComponent<Animator>();
         animator.SetInteger("NodeRedOpen", 0);
         animator.SetInteger("NodeRedClose", 0);
         animator.SetInteger("NodeGreenClose", 0);
@@ -64,7 +64,7 @@ public class NodeAnimControl : MonoBehaviour
 
             
 
-            ((Collider2D)Node.gameObject.GetComponent(typeof(Collider2D))).enabled = true;
+            Node.gameObject.GetComponent<Collider2D>().enabled = true;
         }
     }
 

@@ -25,7 +25,7 @@ public class NodeEditorText : MonoBehaviour
         if (LevelCounter < 48)
         Write();
 
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
+        gameObject.GetComponent<TextMesh>().text = newText;
     }
 
     // Update is called once per frame
@@ -39,7 +39,7 @@ public class NodeEditorText : MonoBehaviour
             {
                 timer = 0;
                 newText += strArr[counter];
-                ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
+                gameObject.GetComponent<TextMesh>().text = newText;
                 ++counter;
             }
         }
@@ -60,7 +60,7 @@ public class NodeEditorText : MonoBehaviour
     public virtual void OnDisable()
     {
         newText = string.Empty;
-        ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = string.Empty;
+        gameObject.GetComponent<TextMesh>().text = string.Empty;
         counter = 0;
     }
 
@@ -68,11 +68,11 @@ public class NodeEditorText : MonoBehaviour
     {
         int LevelCounter = PlayerPrefs.GetInt("LevelCounter");
         if (LevelCounter < 48)
-        ((NodeEditorText)gameObject.GetComponent(typeof(NodeEditorText))).enabled = true;
+        gameObject.GetComponent<NodeEditorText>().enabled = true;
     }
 
     public virtual void OnBecameInvisible()
     {
-        ((NodeEditorText)gameObject.GetComponent(typeof(NodeEditorText))).enabled = false;
+        gameObject.GetComponent<NodeEditorText>().enabled = false;
     }
         }

@@ -15,7 +15,7 @@ public class PointHint : MonoBehaviour
  
     void Start () 
     {
-        lineRenderer = GetComponent(typeof(LineRenderer)) as LineRenderer;
+        lineRenderer = GetComponent<LineRenderer>();
         pos2 = this.gameObject.transform.position;
         // The line ends are set once here, so the line does not follow later pointer movement.
         lineRenderer.SetPosition(0, PointerStart.transform.position);

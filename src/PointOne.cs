@@ -18,7 +18,7 @@ public class PointOne : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        lineRenderer = GetComponent(typeof(LineRenderer)) as LineRenderer;
+        lineRenderer = GetComponent<LineRenderer>();
         // A negative order draws the line behind sprites on the same sorting layer.
         lineRenderer.sortingOrder = -10;
         pos2 = this.gameObject.transform.position;

@@ -19,17 +19,17 @@ public class PointOneDummy : MonoBehaviour
 	public virtual void Start()
     {
         // Start needs a LineRenderer on the same object; LateUpdate fails without one.
-        lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
+        lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.sortingLayerID = 1;
         lineRenderer.sortingOrder = 1;
-        pos2 = (Vector2)gameObject.transform.position;
+        pos2 = gameObject.transform.position;
 	}
 
     public virtual void LateUpdate()
     {
         // Reapplied every frame, so a change only sticks when made through Set or SetRot.
         transform.rotation = Quaternion.Euler(0f, 0f, rot);
-        gameObject.transform.position = (Vector3)pos2;
+        gameObject.transform.position = pos2;
         // Runs in LateUpdate so the line ends use the positions after this frame's movement.
         lineRenderer.SetPosition(0, PointerStart.transform.position);
         lineRenderer.SetPosition(1, PointerFinish.transform.position);

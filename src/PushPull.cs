@@ -59,7 +59,7 @@ public class PushPull : MonoBehaviour
     public virtual void DropCount() {
         Objects = GameObject.FindGameObjectsWithTag("Obj");
         orderCounter = Objects.Length;
-        ((TextMesh)((Component)Order).GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+        Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
         orderCounter = Objects.Length;
         SendMessage("OrderCount", orderCounter);
 	}
@@ -69,9 +69,9 @@ public class PushPull : MonoBehaviour
     {
         // Marks the grid cell under the arm as used. Throws if no grid collider lies at this
         // position.
-        gridCell = Physics2D.OverlapPoint((Vector2)gameObject.transform.position, grid);
+        gridCell = Physics2D.OverlapPoint(gameObject.transform.position, grid);
         gridCell.tag = "UsedCell";
-        lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
+        lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.enabled = false;
     }
 
@@ -306,7 +306,7 @@ public class PushPull : MonoBehaviour
     public virtual void SetOrder(int ord)
     {
         orderCounter = ord;
-        ((TextMesh)((Component)Order).GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+        Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
         SendMessage("OrderCount", orderCounter);
     }
     

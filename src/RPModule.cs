@@ -43,7 +43,7 @@ public class RPModule : MonoBehaviour
     public virtual void DropCount() {
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		orderCounter = Objects.Length;
-		((TextMesh)((Component)Order).GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+		Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
 		orderCounter = Objects.Length;
 		SendMessage("OrderCount", orderCounter);
 	}
@@ -51,7 +51,7 @@ public class RPModule : MonoBehaviour
     // Use this for initialization
     public virtual void Start()
     {
-        gridCell = Physics2D.OverlapPoint((Vector2)gameObject.transform.position, grid);
+        gridCell = Physics2D.OverlapPoint(gameObject.transform.position, grid);
         gridCell.tag = "UsedCell";
 	}
 
@@ -141,7 +141,7 @@ public class RPModule : MonoBehaviour
     public virtual void SetOrder(int ord)
     {
         orderCounter = ord;
-        ((TextMesh)((Component)Order).GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+        Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
         SendMessage("OrderCount", orderCounter);
     }
     

@@ -21,7 +21,7 @@ public class Red2Anim : MonoBehaviour
         {
             case 1:
 
-                ((Behaviour)((Collider2D)this.Node.gameObject.GetComponent(typeof(Collider2D)))).enabled = true;
+                this.Node.gameObject.GetComponent<Collider2D>().enabled = true;
                 Red.gameObject.SetActive(true);
                 gameObject.SetActive(false);
             

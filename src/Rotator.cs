@@ -52,7 +52,7 @@ public class Rotator : MonoBehaviour {
 	public void DropCount() {
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		orderCounter = Objects.Length;
-		((TextMesh)Order.GetComponent(typeof(TextMesh))).text = "" + orderCounter;
+		Order.GetComponent<TextMesh>().text = "" + orderCounter;
 		orderCounter = Objects.Length;
 		SendMessage("OrderCount", orderCounter);
 	}
@@ -62,7 +62,7 @@ public class Rotator : MonoBehaviour {
 		gridCell = Physics2D.OverlapPoint(transform.position, grid);
 		gridCell.tag = "UsedCell";
 		currentAngle = transform.rotation.eulerAngles.z; 
-		lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
+		lineRenderer = GetComponent<LineRenderer>();
 		lineRenderer.enabled = false;
 	}
 	
@@ -271,7 +271,7 @@ public class Rotator : MonoBehaviour {
 	
 	void SetOrder (int ord) {
 		orderCounter = ord;
-		((TextMesh)Order.GetComponent(typeof(TextMesh))).text = "" + orderCounter;
+		Order.GetComponent<TextMesh>().text = "" + orderCounter;
 		SendMessage("OrderCount", orderCounter);
 	}
 	

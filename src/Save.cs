@@ -60,12 +60,12 @@ public class Save : MonoBehaviour
 		levelObj.tag = "Level";
 		
 		pos = GameObject.Find("Generator").transform.position;
-		hint = (Transform) Instantiate(Generator_Hint, new Vector2(pos.x + 14, pos.y), Quaternion.identity);
+		hint = Instantiate(Generator_Hint, new Vector2(pos.x + 14, pos.y), Quaternion.identity);
 		hint.name = "Generator_Hint";
 		hint.transform.parent = levelObj.transform;
 
 		pos = GameObject.Find("Collector_W").transform.position;
-		hint = (Transform) Instantiate(Collector_Hint, new Vector2(pos.x + 14, pos.y), Quaternion.identity);
+		hint = Instantiate(Collector_Hint, new Vector2(pos.x + 14, pos.y), Quaternion.identity);
 		hint.name = "Collector_Hint";
 		hint.transform.parent = levelObj.transform;
 
@@ -84,7 +84,7 @@ public class Save : MonoBehaviour
 			GameObject.Find("Moduls1").GetComponent<Moduls>().PushPullCount++;
 
 
-			hint = (Transform) Instantiate(Pusher_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Pusher_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -110,7 +110,7 @@ public class Save : MonoBehaviour
 			GameObject.Find("Moduls1").GetComponent<Moduls>().RotatorCount++;
 
 
-			hint = (Transform) Instantiate(Rotator_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Rotator_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -136,7 +136,7 @@ public class Save : MonoBehaviour
 			GameObject.Find("Moduls1").GetComponent<Moduls>().MoverCount++;
 
 
-			hint = (Transform) Instantiate(Mover_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Mover_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -162,7 +162,7 @@ public class Save : MonoBehaviour
 			GameObject.Find("Moduls1").GetComponent<Moduls>().SpinerCount++;
 
 
-			hint = (Transform) Instantiate(Spiner_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Spiner_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -188,7 +188,7 @@ public class Save : MonoBehaviour
 			pos = new Vector3(mod.transform.position.x + 14, mod.transform.position.y, 0);
 			GameObject.Find("Moduls1").GetComponent<Moduls>().RPCount++;
 
-			hint = (Transform) Instantiate(RP_Hint, pos, Quaternion.identity);
+			hint = Instantiate(RP_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -218,7 +218,7 @@ public class Save : MonoBehaviour
 			pos = new Vector2(mod.transform.position.x + 14, mod.transform.position.y) ;
 			GameObject.Find("Moduls1").GetComponent<Moduls>().SwitcherCount++;
 			
-			hint = (Transform) Instantiate(Switcher_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Switcher_Hint, pos, Quaternion.identity);
 			
 			z = mod.transform.rotation.eulerAngles.z;
 			hint.transform.rotation = Quaternion.Euler (0, 0, 
@@ -249,7 +249,7 @@ public class Save : MonoBehaviour
 			GameObject.Find("Moduls1").GetComponent<Moduls>().SwapperCount++;
 
 
-			hint = (Transform) Instantiate(Swapper_Hint, pos, Quaternion.identity);
+			hint = Instantiate(Swapper_Hint, pos, Quaternion.identity);
 
 			float x = mod.GetComponent<Swapper>().PointOne.position.x + 14;
 			Vector3 v = hint.GetComponent<SwapperHint>().PointOne.position;
@@ -330,7 +330,7 @@ public class Save : MonoBehaviour
 				
 				pos = new Vector2(mod.transform.position.x + 14, mod.transform.position.y);
 				
-				hint = (Transform) Instantiate(Block_Hint, pos, Quaternion.identity);
+				hint = Instantiate(Block_Hint, pos, Quaternion.identity);
 
 				hint.transform.parent = levelObj.transform;
 				
@@ -338,7 +338,7 @@ public class Save : MonoBehaviour
 		}
 		
 		 // The level takes a copy of the counted stock; Moduls1 stays, emptied, for the next capture.
-		 Transform stock = (Transform) Instantiate(GameObject.Find("Moduls1").transform);
+		 Transform stock = Instantiate(GameObject.Find("Moduls1").transform);
 		 stock.parent = levelObj.transform;
 		 GameObject.Find("Generator").transform.parent = levelObj.transform;
 		 GameObject.Find("Collector_W").transform.parent = levelObj.transform;

@@ -31,10 +31,10 @@ public class SeqNumberTxt : MonoBehaviour
 			Write();
 	
 	
-			((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
+			gameObject.GetComponent<TextMesh>().text = newText;
 	
-			((TextMesh) gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingLayerID = 1;
-			((TextMesh)gameObject.GetComponent(typeof(TextMesh))).GetComponent<Renderer>().sortingOrder = 1;
+			gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+			gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 1;
 
 	
 	}
@@ -65,7 +65,7 @@ public class SeqNumberTxt : MonoBehaviour
 		
 				newText += strArr[counter];
 
-					((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = newText;
+					gameObject.GetComponent<TextMesh>().text = newText;
 	
 		
 			counter++;

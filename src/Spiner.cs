@@ -49,7 +49,7 @@ public class Spiner : MonoBehaviour
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		orderCounter = Objects.Length;
 		
-		((TextMesh)Order.GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+		Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
 
 		orderCounter = Objects.Length;
 		
@@ -328,7 +328,7 @@ public class Spiner : MonoBehaviour
 
 		orderCounter = ord;
 
-		((TextMesh)Order.GetComponent(typeof(TextMesh))).text = string.Empty + orderCounter;
+		Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
 		
 		SendMessage ("OrderCount", orderCounter);
 		

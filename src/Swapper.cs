@@ -88,7 +88,7 @@
             // The order counter restarts at the number of objects tagged "Obj", which includes
             // this module once it carries that tag.
             this.orderCounter = this.Objects.Length;
-            ((this.Order.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
+            this.Order.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
             this.orderCounter = this.Objects.Length;
             SendMessage("OrderCount", this.orderCounter);
         }
@@ -220,8 +220,8 @@
         /// </summary>
         public virtual void Activate()
         {
-            this.POpos = (Vector2) (this.PointOne.position);
-            this.PTpos = (Vector2) (this.PointTwo.position);
+            this.POpos = this.PointOne.position;
+            this.PTpos = this.PointTwo.position;
             this.timer = 0;
             this.activate = true;
         }
@@ -229,7 +229,7 @@
         public virtual void SetOrder(int ord)
         {
             this.orderCounter = ord;
-            ((this.Order.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
+            this.Order.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
             SendMessage("OrderCount", this.orderCounter);
         }
 

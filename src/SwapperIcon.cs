@@ -35,11 +35,11 @@
         {
             if (sprite == "sprites2_30")
             {
-                (gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = this.SwapperSpriteDefault;
+                gameObject.GetComponent<SpriteRenderer>().sprite = this.SwapperSpriteDefault;
             }
             if (sprite == "sprites2_31")
             {
-                (gameObject.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).sprite = this.SwapperSpriteArrow;
+                gameObject.GetComponent<SpriteRenderer>().sprite = this.SwapperSpriteArrow;
             }
         }
     }

@@ -76,7 +76,7 @@
         {
             this.Objects = GameObject.FindGameObjectsWithTag("Obj");
             this.orderCounter = this.Objects.Length;
-            ((this.Order.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
+            this.Order.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
             this.orderCounter = this.Objects.Length;
             SendMessage("OrderCount", this.orderCounter);
         }
@@ -109,14 +109,14 @@
                     {
                         this.switchCount = this.switchCountMax;
                     }
-                    ((this.switchCounter.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.switchCount);
+                    this.switchCounter.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.switchCount);
                     if (this.switchCount == 0)
                     {
-                        ((this.bodySprite.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer)).sprite = this.redSprite;
+                        this.bodySprite.GetComponent<SpriteRenderer>().sprite = this.redSprite;
                     }
                     if (this.switchCount > 0)
                     {
-                        ((this.bodySprite.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer)).sprite = this.greenSprite;
+                        this.bodySprite.GetComponent<SpriteRenderer>().sprite = this.greenSprite;
                     }
                     this.c = false;
                 }
@@ -230,7 +230,7 @@
         public virtual void SetOrder(int ord)
         {
             this.orderCounter = ord;
-            ((this.Order.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
+            this.Order.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.orderCounter);
             SendMessage("OrderCount", this.orderCounter);
         }
 
@@ -243,13 +243,13 @@
             this.switchCount = this.switchCountMax;
             if (this.switchCount == 0)
             {
-                ((this.bodySprite.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer)).sprite = this.redSprite;
+                this.bodySprite.GetComponent<SpriteRenderer>().sprite = this.redSprite;
             }
             if (this.switchCount > 0)
             {
-                ((this.bodySprite.GetComponent(typeof(SpriteRenderer)) as SpriteRenderer)).sprite = this.greenSprite;
+                this.bodySprite.GetComponent<SpriteRenderer>().sprite = this.greenSprite;
             }
-            ((this.switchCounter.GetComponent(typeof(TextMesh)) as TextMesh)).text = RuntimeServices.op_Addition(string.Empty, this.switchCount);
+            this.switchCounter.GetComponent<TextMesh>().text = RuntimeServices.op_Addition(string.Empty, this.switchCount);
         }
 
         public virtual void SetRed()

@@ -40,7 +40,7 @@
             // Write only splits the text; the shown text starts as newText, empty until characters
             // are appended in Update.
             this.Write();
-            ((GetComponent(typeof(TextMesh)) as TextMesh)).text = this.newText;
+            GetComponent<TextMesh>().text = this.newText;
         }
 
         public virtual void Update()
@@ -55,7 +55,7 @@
                 {
                     this.timer = 0;
                     this.newText = RuntimeServices.op_Addition(this.newText, this.strArr[this.counter]);
-                    ((GetComponent(typeof(TextMesh)) as TextMesh)).text = this.newText;
+                    GetComponent<TextMesh>().text = this.newText;
                     this.counter++;
                 }
                 // Enabling the collider is repeated every frame after the end, which is harmless.

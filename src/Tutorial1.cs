@@ -43,9 +43,9 @@
 
         public virtual void Start()
         {
-            (((Drop) (GameObject.Find("Main Camera").GetComponent(typeof(Drop))))).enabled = false;
-            (((Drag) (GameObject.Find("Main Camera").GetComponent(typeof(Drag))))).enabled = false;
-            (((ClickOptions) (GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions))))).enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
             this.handTapPush.gameObject.SetActive(true);
             this.tapCount = 0;
         }
@@ -73,7 +73,7 @@
                     Debug.Log(this.cell2.name);
                     if (this.cell2.name == "pusher_icon" && this.tapCount == 0)
                     {
-                        (((AllTutorials) (GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials))))).PushPullTutor.gameObject.SetActive(true);
+                        GameObject.Find("AllTutorials").GetComponent<AllTutorials>().PushPullTutor.gameObject.SetActive(true);
                         this.handTapPush.gameObject.SetActive(false);
                         this.tapCount = 1;
                         GameObject.Find("Audio").SendMessage("TutorPlay");
@@ -84,9 +84,9 @@
                     {
                         this.handPush.gameObject.SetActive(true);
                         this.tapCount = 2;
-                        (((Drop) (GameObject.Find("Main Camera").GetComponent(typeof(Drop))))).enabled = true;
+                        GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
                         this.cell2.gameObject.SetActive(false);
-                        (((Drag) (GameObject.Find("Main Camera").GetComponent(typeof(Drag))))).enabled = false;
+                        GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
                     }
                     if (this.cell2.name == "simulate" && this.tapCount == 3)
                     {
@@ -121,7 +121,7 @@
                     if (this.cell2.name == "tutorPushPull" && this.tapCount > 0)
                     {
                         this.cell2.gameObject.SetActive(false);
-                        (((Drag) (GameObject.Find("Main Camera").GetComponent(typeof(Drag))))).enabled = false;
+                        GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
                         GameObject.Find("Audio").SendMessage("CloseWindowPlay");
                     }
                 }
@@ -137,9 +137,9 @@
             if (n == "PushPull")
             {
                 this.tapCount = 3;
-                (((Drop) (GameObject.Find("Main Camera").GetComponent(typeof(Drop))))).enabled = false;
-                (((Drag) (GameObject.Find("Main Camera").GetComponent(typeof(Drag))))).enabled = false;
-                (((ClickOptions) (GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions))))).enabled = false;
+                GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+                GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+                GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
                 this.handPush.gameObject.SetActive(false);
                 this.handTapSeqMode.gameObject.SetActive(true);
             }

@@ -44,10 +44,10 @@ public class Tutorial2 : MonoBehaviour
     public virtual void Start()
     {
         // OrderCount is resolved at start, so AllMenu must exist in the scene before this runs.
-        OrderCount = ((AllMenu)(GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)))).OrderCountPref;
-        ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = true;
-        ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-        ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+        OrderCount = GameObject.Find("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+        GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
+        GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+        GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
         // Step 0 waits for the first PushPull drop, reported through DroppedName, so dropping
         // stays enabled while drag and click options are off.
         handDropPush1.gameObject.SetActive(true);
@@ -114,7 +114,7 @@ public class Tutorial2 : MonoBehaviour
                 if(cell2.name == "done" && tapCount == 3)
                 {
                     handTapClose.gameObject.SetActive(false);
-                    ((AllMenu)(GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)))).iconPref.gameObject.SetActive(true);
+                    GameObject.Find("AllMenu").GetComponent<AllMenu>().iconPref.gameObject.SetActive(true);
                     OrderCount.SendMessage("Done");
                     tapCount = 4;
                     block1.gameObject.SetActive(false);
@@ -123,8 +123,8 @@ public class Tutorial2 : MonoBehaviour
                     // tag assignment throws.
                     Collider2D x = Physics2D.OverlapPoint(block1.transform.position, grid);
                     x.tag = "UnusedCell";
-                    ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = true;
-                    ((Collider2D)(GameObject.Find("PushPull").GetComponent(typeof(Collider2D)))).enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
+                    GameObject.Find("PushPull").GetComponent<Collider2D>().enabled = false;
                     handDropPush2.gameObject.SetActive(true);
                 }
                 if(cell2.name == "rot_Left" && tapCount == 7)
@@ -146,14 +146,14 @@ public class Tutorial2 : MonoBehaviour
                 if(cell2.name == "done" && tapCount == 8)
                 {
                     handTapClose.gameObject.SetActive(false);
-                    ((AllMenu)(GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)))).iconPref.gameObject.SetActive(true);
+                    GameObject.Find("AllMenu").GetComponent<AllMenu>().iconPref.gameObject.SetActive(true);
                     OrderCount.SendMessage("Done");
                     tapCount = 9;
                     block2.gameObject.SetActive(false);
                     CellGizmo2.gameObject.SetActive(true);
                     Collider2D x = Physics2D.OverlapPoint(block2.transform.position, grid);
                     x.tag = "UnusedCell";
-                    ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
                     handTapSeqMode.gameObject.SetActive(true);
                 }
                 // Entering simulate mode sets Var.simulate before the camera's SimulateMode
@@ -186,7 +186,7 @@ public class Tutorial2 : MonoBehaviour
                 if(cell2.name == "tutorPushPull")
                 {
                     cell2.gameObject.SetActive(false);
-                    ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
                     GameObject.Find("Audio").SendMessage("CloseWindowPlay");
                 }
             }
@@ -202,9 +202,9 @@ public class Tutorial2 : MonoBehaviour
         if(n == "PushPull" && tapCount == 0)
         {
             tapCount = 1;
-            ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
-            ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-            ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
             handDropPush1.gameObject.SetActive(false);
             handTapPush1.gameObject.SetActive(true);
         }
@@ -216,9 +216,9 @@ public class Tutorial2 : MonoBehaviour
             handDropPush2.gameObject.SetActive(false);
             handTapPush2.gameObject.SetActive(true);
             yield return null;
-            ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
-            ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-            ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+            GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
         }
         // The completion alert hand is shown whenever CompleteAlert arrives, regardless of step.
         if(n == "CompleteAlert") handTapComplete.gameObject.SetActive(true);

@@ -27,10 +27,10 @@ public class Tutorial3 : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        OrderCount = ((AllMenu)(GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)))).OrderCountPref;
-        ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
-        ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-        ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+        OrderCount = GameObject.Find("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+        GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+        GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+        GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
         handTapHelp.gameObject.SetActive(true);
         tapCount = 0;
     }
@@ -78,9 +78,9 @@ public class Tutorial3 : MonoBehaviour
                 if(cell2.name == "GetHint" && tapCount == 2)
                 {
                     tapCount = 3;
-                    ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
-                    ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-                    ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
                     GameObject.FindWithTag("Level").SendMessage("HintStart");
                     GameObject.Find("HintPointsCounter").SendMessage("SetHintPoints");
                     handTapHint.gameObject.SetActive(false);
@@ -90,7 +90,7 @@ public class Tutorial3 : MonoBehaviour
                 if(cell2.name == "tutorPushPull")
                 {
                     cell2.gameObject.SetActive(false);
-                    ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
+                    GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
                 }
             }
         }

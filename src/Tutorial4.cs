@@ -29,10 +29,10 @@ public class Tutorial4 : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        OrderCount = ((AllMenu)(GameObject.Find("AllMenu").GetComponent(typeof(AllMenu)))).OrderCountPref;
-        ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = false;
-        ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = false;
-        ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = false;
+        OrderCount = GameObject.Find("AllMenu").GetComponent<AllMenu>().OrderCountPref;
+        GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
+        GameObject.Find("Main Camera").GetComponent<Drag>().enabled = false;
+        GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = false;
         handTapRotator.gameObject.SetActive(true);
         tapCount = 0;
     }
@@ -60,10 +60,10 @@ public class Tutorial4 : MonoBehaviour
                 // opens the RotatorTutor panel from AllTutorials.
                 if(cell2.name == "rotator_icon" && tapCount == 0)
                 {
-                    ((Drop)(GameObject.Find("Main Camera").GetComponent(typeof(Drop)))).enabled = true;
-                    ((Drag)(GameObject.Find("Main Camera").GetComponent(typeof(Drag)))).enabled = true;
-                    ((ClickOptions)(GameObject.Find("Main Camera").GetComponent(typeof(ClickOptions)))).enabled = true;
-                    ((AllTutorials)(GameObject.Find("AllTutorials").GetComponent(typeof(AllTutorials)))).RotatorTutor.gameObject.SetActive(true);
+                    GameObject.Find("Main Camera").GetComponent<Drop>().enabled = true;
+                    GameObject.Find("Main Camera").GetComponent<Drag>().enabled = true;
+                    GameObject.Find("Main Camera").GetComponent<ClickOptions>().enabled = true;
+                    GameObject.Find("AllTutorials").GetComponent<AllTutorials>().RotatorTutor.gameObject.SetActive(true);
                     tapCount = 1;
                     handTapRotator.gameObject.SetActive(false);
                     GameObject.Find("Audio").SendMessage("TutorPlay");

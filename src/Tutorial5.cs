@@ -95,11 +95,11 @@ public partial class Tutorial5 : MonoBehaviour
 						block2.gameObject.SetActive(false);
 						// OverlapPoint returns null when no grid cell sits under the block. The
 						// tag write then throws, so each block must rest on a grid-layer collider.
-						Collider2D gridCell2 = Physics2D.OverlapPoint((Vector2)block2.transform.position, grid); 
+						Collider2D gridCell2 = Physics2D.OverlapPoint(block2.transform.position, grid); 
 						gridCell2.tag = "UnusedCell";
 						
 						block3.gameObject.SetActive(false);
-						Collider2D gridCell3 = Physics2D.OverlapPoint((Vector2)block3.transform.position, grid); 
+						Collider2D gridCell3 = Physics2D.OverlapPoint(block3.transform.position, grid); 
 						gridCell3.tag = "UnusedCell";
 				GameObject.Find("Main Camera").GetComponent<Drop>().enabled = false;
 			}
@@ -133,14 +133,14 @@ public partial class Tutorial5 : MonoBehaviour
 		if(Input.GetMouseButtonDown (0))
 		{
 			pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			cell = Physics2D.OverlapPoint((Vector2)pos, obj);
-			cell2 = Physics2D.OverlapPoint((Vector2)pos, icons);
+			cell = Physics2D.OverlapPoint(pos, obj);
+			cell2 = Physics2D.OverlapPoint(pos, icons);
 		}
 		if(Input.GetMouseButtonUp (0))
 		{
 			pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);	
-			cellUp = Physics2D.OverlapPoint((Vector2)pos, obj);
-			cellUp2 = Physics2D.OverlapPoint((Vector2)pos, icons);
+			cellUp = Physics2D.OverlapPoint(pos, obj);
+			cellUp2 = Physics2D.OverlapPoint(pos, icons);
 			// A tap counts only when press and release hit colliders with the same name on the
 			// module layer.
 			if (cell != null && cellUp != null && cell.name == cellUp.name) 
@@ -157,7 +157,7 @@ public partial class Tutorial5 : MonoBehaviour
 					cell.SendMessage("SelectOn");
 					// Removing the kinematic body added in Update lets Swapper be used by the
 					// order menu.
-					Rigidbody2D SwapperRB = (Rigidbody2D)GameObject.Find("Swapper").GetComponent(typeof(Rigidbody2D));
+					Rigidbody2D SwapperRB = GameObject.Find("Swapper").GetComponent<Rigidbody2D>();
 					Destroy(SwapperRB);
 					handTapPO.gameObject.SetActive(true);
 					GameObject.Find("Audio").SendMessage("SelectPlay");
@@ -261,7 +261,7 @@ public partial class Tutorial5 : MonoBehaviour
 			GameObject sw = GameObject.Find("Swapper");
 			Destroy(sw.gameObject);
 			// sw can still be read here, because Destroy does not act until the end of the frame.
-			Collider2D gridCell3 = Physics2D.OverlapPoint((Vector2)sw.transform.position, grid); 
+			Collider2D gridCell3 = Physics2D.OverlapPoint(sw.transform.position, grid); 
 			gridCell3.tag = "UnusedCell";
 			yield return null;
 			GameObject.Find("Main Camera").SendMessage("SetModulsCount");
@@ -275,7 +275,7 @@ public partial class Tutorial5 : MonoBehaviour
 			
 			block1.gameObject.SetActive(false);
 			CellGizmo2.gameObject.SetActive(true);
-			Collider2D gridCell2 = Physics2D.OverlapPoint((Vector2)block1.transform.position, grid); 
+			Collider2D gridCell2 = Physics2D.OverlapPoint(block1.transform.position, grid); 
 			gridCell2.tag = "UnusedCell";
 
 			handDropSwapper.gameObject.SetActive(true);		

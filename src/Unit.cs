@@ -22,7 +22,7 @@ public class Unit : MonoBehaviour {
 	{
 		// Marks the cell under the unit as taken. The unit must be placed on a grid-layer
 		// collider, or the tag write throws.
-		gridCell = Physics2D.OverlapPoint((Vector2)gameObject.transform.position, grid); 
+		gridCell = Physics2D.OverlapPoint(gameObject.transform.position, grid); 
 		gridCell.tag = "UsedCell";
 	}
 
@@ -55,7 +55,7 @@ public class Unit : MonoBehaviour {
 	//Collecting
 	public virtual void Collect()
 	{
-		cell = Physics2D.OverlapPoint((Vector2)gameObject.transform.position, unit);
+		cell = Physics2D.OverlapPoint(gameObject.transform.position, unit);
 		// Passes this unit's name to another "Unit"-tagged collider at the same point.
 		if (cell != null && cell.tag == "Unit" )
 			cell.SendMessage("Collect", gameObject.name);

@@ -14,7 +14,7 @@ public class textMeshOrder : MonoBehaviour {
 	/// </summary>
 	public void Start () 
 	{
-		((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).GetComponent<Renderer>().sortingLayerID = 1;
+		gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
 		
 	}
 	

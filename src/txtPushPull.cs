@@ -44,9 +44,9 @@ public class txtPushPull : MonoBehaviour {
 		// Write only splits the text. The mesh shows newText now, and Update appends the
 		// characters afterwards.
 		Write();
-		((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).text = newText;
-		((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).GetComponent<Renderer>().sortingLayerID = 1;
-		((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).GetComponent<Renderer>().sortingOrder = 1;
+		gameObject.GetComponent<TextMesh>().text = newText;
+		gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingLayerID = 1;
+		gameObject.GetComponent<TextMesh>().GetComponent<Renderer>().sortingOrder = 1;
 		
 
 		
@@ -64,7 +64,7 @@ public class txtPushPull : MonoBehaviour {
 				
 				timer = 0;
 				newText += strArr[counter];
-				((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).text = newText;
+				gameObject.GetComponent<TextMesh>().text = newText;
 				counter ++;
 				
 
@@ -87,7 +87,7 @@ public class txtPushPull : MonoBehaviour {
 		// write and strArr are kept, so enabling the object again retypes the same text from the
 		// start.
 		newText = "";
-		((TextMesh)(gameObject.GetComponent(typeof(TextMesh)))).text = "";
+		gameObject.GetComponent<TextMesh>().text = "";
 		counter = 0;
 	}
 	
