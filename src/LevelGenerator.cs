@@ -27,15 +27,15 @@ public class LevelGenerator : MonoBehaviour {
 		};
 		// Needs at least one collector marker; an empty array makes rnd 0 and the index throws.
 		rnd = Random.Range(0, CollectorGizmos.Length);
-		GameObject c = CollectorGizmos[rnd];
-		var NewCollector = Instantiate(Collector, c.transform.position, Quaternion.identity);
+		GameObject Cgizmo = CollectorGizmos[rnd];
+		var NewCollector = Instantiate(Collector, Cgizmo.transform.position, Quaternion.identity);
 		NewCollector.name = "Collector_W";
 		
 		
 		// The same rule applies to generator markers.
 		rnd = Random.Range(0, GeneratorGizmos.Length);
-		GameObject Gen = GeneratorGizmos[rnd];
-		var NewGen = Instantiate(Generator, Gen.transform.position, Quaternion.identity);
+		GameObject Ggizmo = GeneratorGizmos[rnd];
+		var NewGen = Instantiate(Generator, Ggizmo.transform.position, Quaternion.identity);
 		NewGen.name = "Generator";
 	}
 }

@@ -443,8 +443,7 @@ public class Logic : MonoBehaviour
 			
 			if (index2 == index)
 			{
-				int ll = sortArray.length - 1;
-				for (int lll = ll; lll > - 1; lll --)
+				for (int n = sortArray.length - 1; n > - 1; n --)
 				{					
 					obj = (Transform)sortArray[sortArray.length - 1];
 					if (obj.GetComponent<OrderVar>().orderCounter == index)
@@ -460,7 +459,7 @@ public class Logic : MonoBehaviour
 		
 		// r makes the alert and "ErrorOn" fire only once per Starting, even though the recursive
 		// calls reach this point repeatedly.
-		if (errorArray.length > 0 && r == 0 && r == 0)
+		if (errorArray.length > 0 && r == 0)
 		{
 			errLen = errorArray.length;
 			for (int l = errLen; l > 0; l --)

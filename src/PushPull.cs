@@ -60,7 +60,6 @@ public class PushPull : MonoBehaviour
         Objects = GameObject.FindGameObjectsWithTag("Obj");
         orderCounter = Objects.Length;
         Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
-        orderCounter = Objects.Length;
         SendMessage("OrderCount", orderCounter);
 	}
 

@@ -44,7 +44,6 @@ public class RPModule : MonoBehaviour
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		orderCounter = Objects.Length;
 		Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
-		orderCounter = Objects.Length;
 		SendMessage("OrderCount", orderCounter);
 	}
 

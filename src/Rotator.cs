@@ -53,7 +53,6 @@ public class Rotator : MonoBehaviour {
 		Objects = GameObject.FindGameObjectsWithTag("Obj");
 		orderCounter = Objects.Length;
 		Order.GetComponent<TextMesh>().text = "" + orderCounter;
-		orderCounter = Objects.Length;
 		SendMessage("OrderCount", orderCounter);
 	}
 	

@@ -251,22 +251,22 @@ public class Save : MonoBehaviour
 
 			hint = Instantiate(Swapper_Hint, pos, Quaternion.identity);
 
-			float x = mod.GetComponent<Swapper>().PointOne.position.x + 14;
+			float oneX = mod.GetComponent<Swapper>().PointOne.position.x + 14;
 			Vector3 v = hint.GetComponent<SwapperHint>().PointOne.position;
-			hint.GetComponent<SwapperHint>().PointOne.position = v = new Vector3(x, v.y,v.z);
+			hint.GetComponent<SwapperHint>().PointOne.position = new Vector3(oneX, v.y,v.z);
 
-			float y = mod.GetComponent<Swapper>().PointOne.position.y; 
+			float oneY = mod.GetComponent<Swapper>().PointOne.position.y; 
 			Vector3 w = hint.GetComponent<SwapperHint>().PointOne.position;
-			hint.GetComponent<SwapperHint>().PointOne.position = w = new Vector3(w.x, y,w.z);
+			hint.GetComponent<SwapperHint>().PointOne.position = new Vector3(w.x, oneY,w.z);
 
 
-			float s = mod.GetComponent<Swapper>().PointTwo.position.x + 14;
+			float twoX = mod.GetComponent<Swapper>().PointTwo.position.x + 14;
 			Vector3 u = hint.GetComponent<SwapperHint>().PointTwo.position;
-			hint.GetComponent<SwapperHint>().PointTwo.position = u = new Vector3(s, u.y,u.z);
+			hint.GetComponent<SwapperHint>().PointTwo.position = new Vector3(twoX, u.y,u.z);
 			
-			float d = mod.GetComponent<Swapper>().PointTwo.position.y; 
+			float twoY = mod.GetComponent<Swapper>().PointTwo.position.y; 
 			Vector3 p = hint.GetComponent<SwapperHint>().PointTwo.position;
-			hint.GetComponent<SwapperHint>().PointTwo.position = p = new Vector3(p.x, d,p.z);
+			hint.GetComponent<SwapperHint>().PointTwo.position = new Vector3(p.x, twoY,p.z);
 
 			Transform one = hint.GetComponent<SwapperHint>().PointOne;
 			Transform two = hint.GetComponent<SwapperHint>().PointTwo;

@@ -50,8 +50,6 @@ public class Spiner : MonoBehaviour
 		orderCounter = Objects.Length;
 		
 		Order.GetComponent<TextMesh>().text = string.Empty + orderCounter;
-
-		orderCounter = Objects.Length;
 		
 		SendMessage ("OrderCount", orderCounter);
 		
